@@ -97,16 +97,16 @@ public class Balloon_Script : MonoBehaviour {
 				
 
 		// Net lift with up force 4: empty 4, one rider 3, both riders -2, so two riders sink.
-		charForce = 0;
+		this.charForce = 0;
 		if(boyRiding){
 			if(girlRiding){
-				charForce = -6.0f;
+				this.charForce = -6.0f;
 			}
 			else
-				charForce = -1.0f;
+				this.charForce = -1.0f;
 		}
 		else if(girlRiding){
-			charForce = -1.0f; 
+			this.charForce = -1.0f; 
 		}
 
 		// Locals shadow the fields of the same name; this.upForce etc. read the fields.
@@ -174,15 +174,15 @@ public class Balloon_Script : MonoBehaviour {
 			girlTransform.GetComponent<CharacterMovement_Script>().StopRidingBalloon();
 
 		GameObject _particles = (GameObject) Instantiate(particles, transform.position, Quaternion.identity);
-		// Tinting after scheduling destroy is fine; the particles live for 2 s. ORANGE gets no
+		// Tinting after scheduling destroy is fine; the particles live for 2 s. BLUE gets no
 		// tint.
 		Destroy(_particles, 2.0f);
 
 		if(textureNumber == (int) Balloon_Stand_Script.balloonTextue.RED)
 			_particles.transform.Find("balloonParticles").renderer.material.SetColor("_Color", new Color(1.0f, 0.25f, 0.25f, 1));
-		else if(textureNumber == (int) Balloon_Stand_Script.balloonTextue.BLUE)
-			_particles.transform.Find("balloonParticles").renderer.material.SetColor("_Color", new Color(0.69f,0.87f,0.2f,1));
 		else if(textureNumber == (int) Balloon_Stand_Script.balloonTextue.GREEN)
+			_particles.transform.Find("balloonParticles").renderer.material.SetColor("_Color", new Color(0.69f,0.87f,0.2f,1));
+		else if(textureNumber == (int) Balloon_Stand_Script.balloonTextue.ORANGE)
 			_particles.transform.Find("balloonParticles").renderer.material.SetColor("_Color", new Color(0.94f, 0.58f, 0.0f, 1));
 		
 		this.enabled = false;

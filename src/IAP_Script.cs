@@ -40,6 +40,7 @@ public class IAP_Script : MonoBehaviour {
 	public static IAP_Script instance;
 	
 	string[] productIDList;
+	string[] productPrices = new string[4];
 	
 	int index;
 	
@@ -110,8 +111,6 @@ public class IAP_Script : MonoBehaviour {
 	void ProductIDsSuccess(StoreKitProductClass[] productList)
 	{
 		print("ProductIDsSuccess START");
-		
-		string[] productPrices = new string[4];
 		
 		int index = 0;
 		
@@ -276,7 +275,7 @@ public class IAP_Script : MonoBehaviour {
 	
 	void BindService()
 	{
-		if(GameControler_Script.currentAndroidBuildType == androidBuildType.GooglePlay)
+		if(GameControler_Script.currentAndroidBuildType == androidBuildType.GooglePlayStore)
 		{
 			if(!Application.isEditor)
 				AndroidManager_Script.jo.Call("bindService");
@@ -289,7 +288,7 @@ public class IAP_Script : MonoBehaviour {
 	
 	void Init()
 	{
-		if(GameControler_Script.currentAndroidBuildType == androidBuildType.GooglePlay)
+		if(GameControler_Script.currentAndroidBuildType == androidBuildType.GooglePlayStore)
 		{
 			Debug.Log("In-App Init Success");
 		}
@@ -303,7 +302,7 @@ public class IAP_Script : MonoBehaviour {
 	
 	void GetAvailableItemsForPurchase()
 	{
-		if(GameControler_Script.currentAndroidBuildType == androidBuildType.GooglePlay)
+		if(GameControler_Script.currentAndroidBuildType == androidBuildType.GooglePlayStore)
 		{
 			Debug.Log("Calling queryingForItemsAvailableForPurchase from IAP_Script");
 			AndroidManager_Script.jo.Call("queryingForItemsAvailableForPurchase", new object[]{productIDList});
@@ -318,7 +317,7 @@ public class IAP_Script : MonoBehaviour {
 	
 	void PurchaseItem(string itemId)
 	{
-		if(GameControler_Script.currentAndroidBuildType == androidBuildType.GooglePlay)
+		if(GameControler_Script.currentAndroidBuildType == androidBuildType.GooglePlayStore)
 		{
 			AndroidManager_Script.jo.Call("purchaseItem", "GoogleIAP_" + itemId, itemId);
 		}
@@ -333,7 +332,7 @@ public class IAP_Script : MonoBehaviour {
 	{
 		string restorePurchaseToken = "ResorePurchaseToken";
 		
-		if(GameControler_Script.currentAndroidBuildType == androidBuildType.GooglePlay)
+		if(GameControler_Script.currentAndroidBuildType == androidBuildType.GooglePlayStore)
 		{
 			Debug.Log("Calling GetPurchasedItems");
 			AndroidManager_Script.jo.Call("queryingForPurchasedItems", restorePurchaseToken);

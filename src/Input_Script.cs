@@ -1,5 +1,4 @@
 using UnityEngine;
-using Prime31;
 
 /// <summary>
 /// Reads the on-screen pad each frame and publishes the result through static flags that other

@@ -93,6 +93,7 @@ public class Jigsaw_Script : MonoBehaviour {
 		}
 		if(jigsawCompleteStatus == 0 || jigsawCompleteStatus == 30){
 			getButtonClicks();
+			StartCoroutine(GetKeyInputs());
 			if(Input.GetKeyDown(KeyCode.Escape)){
 				if(keysOnPuzzle){
 					keysOnPuzzle = false;

@@ -224,6 +224,7 @@ public class ActiveButton{
 	public Transform buttonT;
 	public Vector3 scaleHolder = Vector3.zero;
 	public int buttonType; //0 for arrow, 1 for button
+	public enum buttonTypes { ARROW, MENU }
 	public int buttonIndex;
 	
 	public ActiveButton(){

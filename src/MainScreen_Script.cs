@@ -40,7 +40,7 @@ public class MainScreen_Script : MonoBehaviour {
 		float startAngle = 0;
 		// The ring order here must match the array built next, since the angles are assigned by
 		// array index.
-		if(GameControler_Script.currentAndroidBuildType == androidBuildType.GOOGLE){
+		if(GameControler_Script.currentAndroidBuildType == androidBuildType.GooglePlayStore){
 			docsNumber = 5;
 			startAngle = 0.31415927f;
 			transform.Find("MainGC/Visual_Group/Visual").renderer.material.mainTexture = googleAch;
@@ -121,7 +121,7 @@ public class MainScreen_Script : MonoBehaviour {
 		// Buttons are only clickable while the ring is fully closed or fully open, never in the
 		// middle of an animation.
 		if(docStatus == 0 || docStatus == 30){
-			if(GameControler_Script.currentAndroidBuildType == androidBuildType.GOOGLE || GameControler_Script.currentAndroidBuildType == androidBuildType.MAC){
+			if(GameControler_Script.currentAndroidBuildType == androidBuildType.GooglePlayStore || GameControler_Script.currentAndroidBuildType == androidBuildType.MAC){
 				if (Input.GetKeyDown (KeyCode.Escape)) {
 					ExitGameMenu();
 				}
@@ -227,7 +227,7 @@ public class MainScreen_Script : MonoBehaviour {
 			Instantiate(menuSelectScript_H.shopPrefab);
 			MenuSelect_Script.disableAllClicks = true;
 		}else if(index == 5){
-			if(GameControler_Script.currentAndroidBuildType == androidBuildType.GOOGLE){
+			if(GameControler_Script.currentAndroidBuildType == androidBuildType.GooglePlayStore){
 				print("GPGS Achievements Button");
 				AnalyticsManager.logEvent("GPGS Achievements Button");
 			}else if(GameControler_Script.currentAndroidBuildType == androidBuildType.Amazon){

@@ -63,7 +63,7 @@ public class MenuSelect_Script : MonoBehaviour {
 		}else{
 			SuccessMenu_Script.adTime=Time.time;
 		}
-		if(GameControler_Script.currentAndroidBuildType==GameControler_Script.androidBuildType.badaBazar)
+		if(GameControler_Script.currentAndroidBuildType==androidBuildType.badaBazar)
 		{				
 			if(!showAd && !Application.isEditor)
 					AndroidManager_Script.jo.Call("startBatchListeninig");		
@@ -102,7 +102,7 @@ public class MenuSelect_Script : MonoBehaviour {
 	}
 	public void changeScreen(Screens s){
 		// Leaving the credits for the main screen is what lifts the click block.
-		if(screenToLoad==Screens.CreditScreen && s==Screens.MainScreen)
+		if(screenToLoad==Screens.CreditScreen && s==Screens.mainScreen)
 			disableAllClicks=false;		
 		screenToLoad=s;	
 		Instantiate(GameControler_Script.instance.whiteAlphaFlash);	
@@ -196,10 +196,9 @@ public class MenuSelect_Script : MonoBehaviour {
 	public IEnumerator StartBatch(){
 		while(true){
 			yield return new WaitForEndOfFrame();					
-			// By operator precedence the zone select screen breaks the wait even while clicks are
-			// blocked; the other two screens also need clicks enabled.
-			if(!disableAllClicks && (screenToLoad==Screens.MainScreen ||
-				 screenToLoad==Screens.levelSelectScreen) || screenToLoad==Screens.ZoneSelectScreen){
+			// Waits until clicks are enabled on the main, level select or zone select screen.
+			if(!disableAllClicks && (screenToLoad==Screens.mainScreen ||
+				 screenToLoad==Screens.levelSelectScreen || screenToLoad==Screens.ZoneSelectScreen)){
 				 	break;
 			}
 		}

@@ -114,6 +114,10 @@ public class Shop_Script : MonoBehaviour {
 			}
 			
 			connectingTime += Time.deltaTime;
+			if (connectingTime > 5) {
+				transform.Find("Busy_Group/closeButton").localPosition = new Vector3(0,0,0);
+				GetCloseButtonClick();
+			}
 		}
 	}
 	

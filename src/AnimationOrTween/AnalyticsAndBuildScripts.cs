@@ -147,7 +147,7 @@ namespace AnimationOrTween
 		DisableAfterForward = 1,
 	}
 }
-public enum androidBuildType {GooglePlayStore, Amazon, Samsung, WorldWide, IOS, MAC};
+public enum androidBuildType {GooglePlayStore, Amazon, Samsung, WorldWide, IOS, MAC, badaBazar};
 
 //the order of these dialog box keys should be perfectly in accordance with the 
 //order of their translations in the csv file
