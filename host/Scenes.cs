@@ -245,6 +245,7 @@ public static class Scenes
 		Jigsaw_Script j = s.gameObject.AddComponent<Jigsaw_Script>();
 		j.buttonTlist = new[] { Button(s, "JigsawBack", "JigsawBackButton", -15, 9, 1.5f), Button(s, "JigsawHelp", "JigsawHelpButton", -15, 3, 1.5f),
 			Button(s, "JigsawShuffle", "ShuffleButton", -15, -3, 1.5f), Button(s, "JigsawSave", "SaveButton", -15, -9, 1.5f) };
+		Make(s, "JigsawBack/highlighter_transform");
 		Make(s, "helpFG", 0, 1000, -2);
 		Label(s, "helpFG/JigsawHelpDesc");
 		Make(s, "Busy_Group/icon");

@@ -18,6 +18,13 @@ public abstract class GameTest : IDisposable
 
 	protected GameTest()
 	{
+		File.Delete(prefsFile);
+		Restart();
+	}
+
+	/// <summary>The game starts again: a new engine and fresh statics, over the same save file.</summary>
+	protected void Restart()
+	{
 		Engine.Reset();
 		foreach (Type t in typeof(GameControler_Script).Assembly.GetTypes())
 			ResetStatics(t);
@@ -27,8 +34,9 @@ public abstract class GameTest : IDisposable
 		VideoAds.Reset();
 		BillingPlugin.Reset();
 		UnityEngine.Random.InitState(7);
-		File.Delete(prefsFile);
+		GameControler_Script.onlineFileURL = "http://127.0.0.1:9/online.txt";
 		PlayerPrefs.path = prefsFile;
+		PlayerPrefs.Reload();
 		Scenes.Register();
 	}
 
@@ -93,10 +101,10 @@ public abstract class GameTest : IDisposable
 		Engine.Frame();
 	}
 
-	/// <summary>The menu as the game starts it; firstRun false skips the language picker.</summary>
-	protected static void StartMenu(bool firstRun = false)
+	/// <summary>The menu as the game starts it; skipPicker saves a language chosen earlier.</summary>
+	protected static void StartMenu(bool skipPicker = true)
 	{
-		if (!firstRun) { PlayerPrefs.SetInt("firsttimeGameOpened", 0); PlayerPrefs.Save(); }
+		if (skipPicker) { PlayerPrefs.SetInt("firsttimeGameOpened", 0); PlayerPrefs.Save(); }
 		Engine.LoadScene(Scenes.Menu);
 		Engine.Frames(3);
 	}
@@ -109,6 +117,6 @@ public abstract class GameTest : IDisposable
 		Input.MouseUp(Vector3.zero);
 		Engine.Frame();
 		Input.MouseUp(Vector3.zero);
-		Engine.Frames(2);
+		Engine.Frames(40);
 	}
 }

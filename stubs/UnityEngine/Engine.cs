@@ -91,9 +91,9 @@ namespace UnityEngine
 					if (r is IEnumerator) StartCoroutine(m, (IEnumerator)r);
 				}
 			Time.deltaTime = Time.fixedDeltaTime;
-			foreach (MonoBehaviour m in Behaviours()) if (Runs(m) && m.started) Call(m, "FixedUpdate", null);
+			Each("FixedUpdate");
 			Time.deltaTime = Time.frameDeltaTime;
-			foreach (MonoBehaviour m in Behaviours()) if (Runs(m) && m.started) Call(m, "Update", null);
+			Each("Update");
 			foreach (GameObject go in Live())
 				foreach (Component c in go.components)
 					if (c is Animation && go.activeInHierarchy) ((Animation)c).Advance(Time.deltaTime);
@@ -103,6 +103,14 @@ namespace UnityEngine
 			for (int i = 0; i < doomed.Count; i++)
 				if (doomed[i].Value <= Time.time) { Object o = doomed[i].Key; doomed.RemoveAt(i--); DestroyNow(o); }
 			Input.EndFrame();
+		}
+
+		/// <summary>Calls the message on the behaviours running when the phase starts (not on those a
+		/// script switches on during it).</summary>
+		static void Each(string message)
+		{
+			List<MonoBehaviour> running = Behaviours().FindAll(m => Runs(m) && m.started);
+			foreach (MonoBehaviour m in running) if (Runs(m)) Call(m, message, null);
 		}
 
 		/// <summary>Queues a call for the start of the next frame, the way a native plugin's message arrives.</summary>
