@@ -487,7 +487,7 @@ public static class Scenes
 		Add<BoxCollider>(star).isTrigger = true;
 		star.AddComponent<Star_Script>();
 
-		GameObject crate = Make(objects, "Crate", 24, -3);
+		GameObject crate = Make(objects, "Crate", 29, -3);
 		Add<BoxCollider>(crate);
 		Add<Rigidbody>(crate);
 		crate.AddComponent<Crate_Script>();

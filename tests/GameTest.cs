@@ -92,7 +92,7 @@ public abstract class GameTest : IDisposable
 		Input.SetTouches(Find("HUD_Camera").camera.WorldToScreenPoint(Find(path).transform.position));
 		Engine.Frame();
 		Input.SetTouches();
-		Engine.Frame();
+		Engine.Frames(2);
 	}
 
 	protected static void Key(KeyCode key)
