@@ -488,7 +488,8 @@ public static class Scenes
 		star.AddComponent<Star_Script>();
 
 		GameObject crate = Make(objects, "Crate", 29, -3);
-		Add<BoxCollider>(crate);
+		crate.layer = 2;
+		Add<BoxCollider>(crate).center = new Vector3(0, 0.5f, 0);
 		Add<Rigidbody>(crate);
 		crate.AddComponent<Crate_Script>();
 

@@ -54,13 +54,12 @@ public class Pressure_Plate_Script : MonoBehaviour {
     if(Camera_Script.cameraState != cameraStates.loadNextLevel_1) return;
 
     if(!buttonPushed){
-      PushButton();
-
       // Objects whose names contain "Crate" are not counted in numButtonsPressed. Only other
       // objects count toward achievement 21.
       if(!(other.name.Contains("Crate"))){
         Ach_Script.numButtonsPressed++;
       }
+      PushButton();
       
     }
   }
