@@ -113,6 +113,12 @@ public abstract class GameTest : IDisposable
 	protected static void StartLevel(int zone, int level)
 	{
 		Engine.LoadScene("Level_" + zone + "_" + level);
+		SkipHelp();
+	}
+
+	/// <summary>Taps the level's help slides away.</summary>
+	protected static void SkipHelp()
+	{
 		Engine.Frames(2);
 		Input.MouseUp(Vector3.zero);
 		Engine.Frame();
