@@ -283,7 +283,7 @@ public static class Scenes
 		shop.buyButtonsTList = new Transform[4];
 		for (int i = 1; i <= 4; i++)
 		{
-			shop.buyButtonsTList[i - 1] = Button(s, "Frames_Group/Frame_" + i, "buy" + i, -13.5f + 6 * i, 0, 3);
+			shop.buyButtonsTList[i - 1] = Button(s, "Frames_Group/Frame_" + i, "buy" + i, -15 + 6 * i, 0, 3);
 			Make(s, "Frames_Group/Frame_" + i + "/bought");
 			Label(s, "Frames_Group/Frame_" + i + "/price");
 		}

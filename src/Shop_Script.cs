@@ -115,7 +115,7 @@ public class Shop_Script : MonoBehaviour {
 			
 			connectingTime += Time.deltaTime;
 			if (connectingTime > 5) {
-				transform.Find("Busy_Group/closeButton").localPosition = new Vector3(0,0,0);
+				transform.Find("Busy_Group/closeButton").localPosition = new Vector3(0,-8,-1);
 				GetCloseButtonClick();
 			}
 		}

@@ -24,6 +24,8 @@ public static class BillingPlugin
 	static bool paid;
 	static string[] offer;
 	static bool listening;
+	/// <summary>Host side: the store can't be reached, so nothing answers.</summary>
+	public static bool offline;
 
 	[ModuleInitializer]
 	internal static void Register()
@@ -40,11 +42,12 @@ public static class BillingPlugin
 		offer = new[] { codes, title, text };
 		if (listening) SendOffer();
 	}
-	public static void Reset() { paid = false; offer = null; listening = false; bought.Clear(); calls.Clear(); }
+	public static void Reset() { paid = false; offer = null; listening = false; offline = false; bought.Clear(); calls.Clear(); }
 
 	static void Call(string method, object[] args)
 	{
 		calls.Add(method);
+		if (offline) return;
 		if (method == "queryingForItemsAvailableForPurchase" || method == "initiateItemDataRequestWithIds")
 		{
 			foreach (string sku in (string[])args[0])
