@@ -162,6 +162,10 @@ public class LevelTests : GameTest
 	public void StarsAreCollectedOnce()
 	{
 		StartLevel(1, 1);
+		GameControler_Script.soundEnabled = false;
+		Find("Plate_Group/Plate/Button_Trigger").SendMessage("OnTriggerEnter", Find("Boy").collider);
+		Assert.Equal(0, Find("Sound_Manager/pressurePlate").GetComponent<AudioSource>().timesPlayed);
+		GameControler_Script.soundEnabled = true;
 		Find("Star_1").SendMessage("OnTriggerEnter", Find("Boy").collider);
 		Engine.Frame();
 		Assert.Equal(1, InGame_Script.starsCollected);

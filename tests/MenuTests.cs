@@ -110,8 +110,13 @@ public class MainScreenTests : GameTest
 		StartMenu();
 		Assert.Null(Find("BatchOffer(Clone)"));
 		Assert.False(GameControler_Script.zone2Unlock);
+		MenuSelect_Script.screenToLoad = Screens.ZoneSelectScreen;
+		MenuSelect_Script.disableAllClicks = true;
 		Engine.LoadScene(Scenes.Menu);
 		Engine.Frames(3);
+		Assert.Null(Find("BatchOffer(Clone)"));
+		MenuSelect_Script.disableAllClicks = false;
+		Engine.Frame();
 		Assert.True(GameControler_Script.zone2Unlock && GameControler_Script.levelsZone3[0].unlockedFlag);
 		Assert.False(GameControler_Script.hardZone1Unlock);
 		Assert.Equal("Two rooms are yours", Get<UILabel>("BatchOffer(Clone)/Text").text);
