@@ -182,13 +182,9 @@ public class GameControler_Script : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Progress and the choices made in the menus.
+	/// Progress and the choices made in the menus (the levels themselves through SaveStats).
 	/// </summary>
 	public void SaveData(){
-		SaveLevels("levelsZone1_", levelsZone1);
-		SaveLevels("levelsZone2_", levelsZone2);
-		SaveLevels("levelsZone3_", levelsZone3);
-		SaveLevels("levelsZoneHard1_", levelsZoneHard1);
 		PlayerPrefs.SetInt("currentLanugage", (int)currentLanugage);
 		PlayerPrefs.SetInt("firsttimeGameOpened", firsttimeGameOpened ? 1 : 0);
 		SaveStats();
