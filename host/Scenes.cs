@@ -327,27 +327,20 @@ public static class Scenes
 		Add<AudioSource>(Root("InGame_Music"));
 		Add<Renderer>(Root("LoadingScreen")).enabled = false;
 
-		// the board: two parts side by side, each with ground (layer 8)
+		// the board: three cells side by side, the middle one empty; each room has its ground (layer 8)
 		Transform parts = Root("Level_Parts_Group").transform;
 		parts.gameObject.AddComponent<Shuffle_Script>();
-		for (int i = 0; i < 2; i++)
-		{
-			GameObject part = Make(parts, "Part" + (i + 1), 20 * i, 0);
-			part.AddComponent<Part_Script>();
-			GameObject ground = Make(part.transform, "Ground", 0, -5);
-			ground.layer = 8;
-			ground.transform.localScale = new Vector3(20, 1, 4);
-			Add<BoxCollider>(ground);
-		}
-		GameObject death = Root("Bottom_Death_Collider", 0, -8);
+		Transform room1 = Room(parts, "Part1", -20, 0, 20), room2 = Room(parts, "Part2", 20, -2, 16);
+		GameObject death = Root("Bottom_Death_Collider", 0, -7);
 		death.layer = 12;
+		death.transform.localScale = new Vector3(100, 1, 4);
 		Add<BoxCollider>(death).isTrigger = true;
 		Root("Objects_Group").AddComponent<Objects_Script>();
 
-		Character("Boy", "boy_anim", "Box03", -6);
-		Character("Girl", "girl_anim", "girl", -3);
+		Character("Boy", "boy_anim", "Box03", -26);
+		Character("Girl", "girl_anim", "girl", -23);
 
-		Transform gate = Root("Final_Gate_Group", 15, -4.5f).transform;
+		Transform gate = Make(room2, "Final_Gate_Group", 3, -4.5f).transform;
 		Make(gate, "centerPosition", 0, 1);
 		Make(gate, "centerPositionForBoy", -1, 1);
 		Make(gate, "centerPositionForGirl", 1, 1);
@@ -373,13 +366,25 @@ public static class Scenes
 		game.localizationPrefab.AddComponent<Localization_Script>();
 
 		Hud(hudCam);
-		LevelObjects();
+		LevelObjects(room1, room2);
 
 		GameObject help = Root("Help_Slides");
 		Make(help.transform, "slide1");
 		Make(help.transform, "slide2");
 		help.AddComponent<Help_Script>();
 		Add<Renderer>(Root("LevelStart_Fade")).gameObject.AddComponent<LevelStart_Fade_Script>();
+	}
+
+	/// <summary>A room of the board: its ground (layer 8), groundWidth wide, centred at groundX.</summary>
+	static Transform Room(Transform parts, string name, float x, float groundX, float groundWidth)
+	{
+		GameObject part = Make(parts, name, x, 0);
+		part.AddComponent<Part_Script>();
+		GameObject ground = Make(part.transform, "Ground", groundX, -5);
+		ground.layer = 8;
+		ground.transform.localScale = new Vector3(groundWidth, 1, 4);
+		Add<BoxCollider>(ground);
+		return part.transform;
 	}
 
 	static void Character(string name, string animName, string meshName, float x)
@@ -479,41 +484,47 @@ public static class Scenes
 		Add<BoxCollider>(b);
 	}
 
-	/// <summary>One of each of the level's objects, apart from each other.</summary>
-	static void LevelObjects()
+	/// <summary>Three stars, the crate and the balloons in Objects_Group (they ride in their room
+	/// while zoomed out); the stand and the teddy in the first room; the plate, the gate and the
+	/// spikes' pit in the second; the hidden picture above it.</summary>
+	static void LevelObjects(Transform room1, Transform room2)
 	{
 		Transform objects = GameObject.Find("Objects_Group").transform;
-		GameObject star = Make(objects, "Star_1", 0, -3.5f);
-		Add<BoxCollider>(star).isTrigger = true;
-		star.AddComponent<Star_Script>();
+		Star(objects, "Star_1", -19, -4);
+		Star(objects, "Star_2", 16, -4);
+		Star(objects, "Star_3", -26, -2.6f);
 
-		GameObject crate = Make(objects, "Crate", 29, -3);
+		GameObject crate = Make(objects, "Crate", 11, -3);
 		crate.layer = 2;
 		Add<BoxCollider>(crate).center = new Vector3(0, 0.5f, 0);
 		Add<Rigidbody>(crate);
 		crate.AddComponent<Crate_Script>();
 
-		GameObject hazard = Root("Spikes", 30, -4.5f);
-		hazard.layer = 12;
-		Add<BoxCollider>(hazard);
+		// a trigger for the characters, and solid for the crate
+		GameObject spikes = Make(room2, "Spikes", 8, -6);
+		spikes.layer = 12;
+		spikes.transform.localScale = new Vector3(4, 1, 4);
+		spikes.AddComponent<BoxCollider>().isTrigger = true;
+		spikes.AddComponent<BoxCollider>();
 
 		GameObject balloon = Prefab("Balloon");
 		balloon.tag = "balloons";
 		Add<CapsuleCollider>(balloon).isTrigger = true;
 		Add<Rigidbody>(balloon);
-		Make(balloon.transform, "visual_group/String/anchor_point", 0, -2);
+		Make(balloon.transform, "visual_group/String/anchor_point", 0, -1);
 		Show(balloon.transform, "visual_group/visual");
 		Balloon_Script bs = balloon.AddComponent<Balloon_Script>();
 		bs.particles = Prefab("BalloonParticles");
 		Show(bs.particles.transform, "balloonParticles");
-		GameObject stand = Root("Balloon_Stand", 8, -4);
+		GameObject stand = Make(room1, "Balloon_Stand", 5, -4);
 		Add<BoxCollider>(stand).isTrigger = true;
 		Balloon_Stand_Script st = stand.AddComponent<Balloon_Stand_Script>();
 		st.balloonPrefab = balloon;
 		st.balloonTextures = new[] { Tex("red"), Tex("blue"), Tex("green"), Tex("orange") };
 
-		Transform plates = Root("Plate_Group", 34, -4.5f).transform;
+		Transform plates = Make(room2, "Plate_Group", -1, -4.5f).transform;
 		GameObject plate = Make(plates, "Plate/Button_Trigger");
+		plate.transform.parent.localPosition = new Vector3(0, 0.6f, 0);
 		Add<BoxCollider>(plate).isTrigger = true;
 		Make(plates, "Plate/Button_Group");
 		Add<BoxCollider>(Make(plates, "Gate_Main_Group/gate_collider", 4, 2));
@@ -521,7 +532,7 @@ public static class Scenes
 		Show(plates, "Gate_Main_Group/Gate_Scale_Group/Lower_Glow");
 		plate.AddComponent<Pressure_Plate_Script>();
 
-		GameObject picture = Root("Hidden_Picture", 4, 0);
+		GameObject picture = Root("Hidden_Picture", 20, -1);
 		picture.layer = 16;
 		picture.transform.localScale = new Vector3(2, 2, 1);
 		Add<BoxCollider>(picture);
@@ -530,8 +541,15 @@ public static class Scenes
 		ji.hudParticles = Prefab("HudParticles");
 		ji.easeInOutElastic = ji.sinCurve = ji.scaleCurve = Curve();
 
-		GameObject teddy = Root("Teddy", -10, -4);
+		GameObject teddy = Make(room1, "Teddy", -9, -4);
 		Add<BoxCollider>(teddy).isTrigger = true;
 		teddy.AddComponent<Teddy_Collider_Script>();
+	}
+
+	static void Star(Transform objects, string name, float x, float y)
+	{
+		GameObject star = Make(objects, name, x, y);
+		Add<BoxCollider>(star).isTrigger = true;
+		star.AddComponent<Star_Script>();
 	}
 }

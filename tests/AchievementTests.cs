@@ -8,9 +8,9 @@ public class AchievementTests : GameTest
 	{
 		StartMenu();
 		StartLevel(1, 1);
-		Find("Crate").SendMessage("OnCollisionEnter", new Collision(Find("Spikes")));
+		PutAt("Crate", "Spikes", -6f);
 		Engine.RunFor(2f);
-		Find("Crate").SendMessage("OnCollisionEnter", new Collision(Find("Spikes")));
+		PutAt("Crate", "Spikes", -6f);
 		Ach_Script.instance.UnlockAchievement(17);
 		Assert.Equal(new[] { "achievement_17" }, Social.achievements);
 		Restart();
@@ -31,13 +31,13 @@ public class AchievementTests : GameTest
 		}
 		StartLevel(3, 11);
 		InGame_Script.starsCollected = 3;
-		InGame_Script.instance.StartCoroutine(InGame_Script.instance.StartSuccess());
+		ReachGate();
 		Assert.True(Ach_Script.achUnlocked[12] && Ach_Script.achUnlocked[13]);
 		Assert.Contains("levelscompleted=21", Social.scores);
 		Assert.Contains("starscollected=62", Social.scores);
 		StartLevel(4, 11);
 		InGame_Script.starsCollected = 3;
-		InGame_Script.instance.StartCoroutine(InGame_Script.instance.StartSuccess());
+		ReachGate();
 		Assert.True(Ach_Script.achUnlocked[8]);
 		Assert.False(Ach_Script.achUnlocked[9] || Ach_Script.achUnlocked[0] || Ach_Script.achUnlocked[4]);
 		Assert.Contains("levelscompleted=22", Social.scores);

@@ -109,6 +109,21 @@ public abstract class GameTest : IDisposable
 		Engine.Frames(3);
 	}
 
+	/// <summary>Puts the object at the target's x and at y (a character on the ground by default)
+	/// and runs a frame, in which the engine sends the trigger and collision messages.</summary>
+	protected static void PutAt(string mover, string target, float y = -4.5f)
+	{
+		Find(mover).transform.position = new Vector3(Find(target).transform.position.x, y, 0);
+		Engine.Frame();
+	}
+
+	/// <summary>Both characters step onto their marks at the gate, which starts the level's success.</summary>
+	protected static void ReachGate()
+	{
+		PutAt("Boy", "centerPositionForBoy");
+		PutAt("Girl", "centerPositionForGirl");
+	}
+
 	/// <summary>A level scene with its help slides tapped away.</summary>
 	protected static void StartLevel(int zone, int level)
 	{

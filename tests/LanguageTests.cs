@@ -53,7 +53,7 @@ public class LanguageTests : GameTest
 		Assert.NotNull(Find("Localization(Clone)"));
 		Assert.Equal("Level 2-7", Get<UILabel>("PauseScreen/LevelNumber/Visual").text);
 		Assert.False(InGame_Script.loadedFromMenu);
-		InGame_Script.instance.StartCoroutine(InGame_Script.instance.StartSuccess());
+		ReachGate();
 		Engine.RunFor(5f);
 		Assert.False(System.IO.File.Exists(prefsFile));
 		Assert.False(GameControler_Script.levelsZone2[6].clearedFlag);

@@ -123,7 +123,7 @@ public class LevelEndTests : GameTest
 		for (int i = 1; i < 7; i++) GameControler_Script.levelsZone1[i].starsCollected = 3;
 		StartLevel(1, 1);
 		InGame_Script.starsCollected = 2;
-		InGame_Script.instance.StartCoroutine(InGame_Script.instance.StartSuccess());
+		ReachGate();
 		Engine.RunFor(5f);
 		Assert.Equal(96, SuccessMenu_Script.successStatus);
 		Assert.True(GameControler_Script.levelsZone2[0].unlockedFlag);

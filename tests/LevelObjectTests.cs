@@ -3,8 +3,6 @@ using Xunit;
 
 public class LevelObjectTests : GameTest
 {
-	static void Enter(string target, string other) { Find(target).SendMessage("OnTriggerEnter", Find(other).collider); }
-
 	[Fact]
 	public void CrateSinksOnSpikesAndComesBackAtTheOlderSpotOfItsPart()
 	{
@@ -12,12 +10,12 @@ public class LevelObjectTests : GameTest
 		StartLevel(1, 1);
 		Transform crate = Find("Crate").transform;
 		Assert.Equal(-4.45f, crate.position.y, 3);
-		crate.position = new Vector3(25, crate.position.y, 0);
+		crate.position = new Vector3(14.5f, crate.position.y, 0);
 		Engine.Frame();
-		crate.position = new Vector3(21, crate.position.y, 0);
+		crate.position = new Vector3(18, crate.position.y, 0);
 		Engine.Frame();
 		Find("Part2").transform.position += new Vector3(0, 1, 0);
-		Find("Crate").SendMessage("OnCollisionEnter", new Collision(Find("Spikes")));
+		PutAt("Crate", "Spikes", Find("Spikes").transform.position.y);
 		Assert.True(Input_Script.someoneIsDead && Ach_Script.achUnlocked[17]);
 		Key(KeyCode.C);
 		Assert.Equal(Find("Boy").transform, InGame_Script.currentCharacter);
@@ -27,7 +25,7 @@ public class LevelObjectTests : GameTest
 		Assert.Equal(0.01f, crate.localScale.x);
 		InGame_Script.gamePaused = false;
 		Engine.RunFor(1.5f);
-		Assert.Equal(new Vector3(25, -3.45f, 0), crate.position);
+		Assert.Equal(new Vector3(14.5f, -3.45f, 0), crate.position);
 		Assert.Equal(1f, crate.localScale.x);
 		Assert.False(Input_Script.someoneIsDead);
 	}
@@ -36,12 +34,12 @@ public class LevelObjectTests : GameTest
 	public void StandSpawnsBalloonsInTurnWhenNoneIsNear()
 	{
 		StartLevel(1, 1);
-		Enter("Balloon_Stand", "Boy");
+		PutAt("Boy", "Balloon_Stand");
 		GameObject first = Find("Balloon(Clone)");
-		Assert.Equal(new Vector3(8, -1.3f, 0), first.transform.position);
+		Assert.Equal(new Vector3(-15, -1.3f, 0), first.transform.position);
 		Assert.Equal("Objects_Group", first.transform.parent.name);
 		Assert.Equal("red", first.transform.Find("visual_group/visual").renderer.material.mainTexture.name);
-		Enter("Balloon_Stand", "Girl");
+		PutAt("Girl", "Balloon_Stand");
 		Engine.Frames(5);
 		Assert.Single(GameObject.FindGameObjectsWithTag("balloons"));
 		first.transform.position += new Vector3(0, 20, 0);
@@ -55,22 +53,22 @@ public class LevelObjectTests : GameTest
 	public void RidersLiftAndSteerAndAnEmptyBalloonPops()
 	{
 		StartLevel(1, 1);
-		Enter("Balloon_Stand", "Boy");
+		PutAt("Boy", "Balloon_Stand");
 		Find("Balloon(Clone)").GetComponent<Balloon_Script>().textureNumber = (int)Balloon_Stand_Script.balloonTextue.GREEN;
 		Engine.RunFor(5.2f);
 		Assert.Null(Find("Balloon(Clone)"));
 		Assert.Equal(0.87f, Find("BalloonParticles(Clone)/balloonParticles").renderer.material.GetColor("_Color").g, 2);
 
-		Enter("Balloon_Stand", "Boy");
-		Engine.Frame();
+		PutAt("Boy", "Girl");
+		PutAt("Boy", "Balloon_Stand");
 		Rigidbody balloon = Find("Balloon(Clone)").rigidbody;
 		Engine.Frame();
 		Assert.Equal(new Vector3(0, 4, 0), balloon.lastForce);
-		Enter("Boy", "Balloon(Clone)");
+		PutAt("Balloon(Clone)", "Boy", -4.2f);
 		Input.SetHorizontal(1f);
 		Engine.Frame();
 		Assert.Equal(new Vector3(6, 3, 0), balloon.lastForce);
-		Enter("Girl", "Balloon(Clone)");
+		PutAt("Girl", "Balloon(Clone)");
 		Engine.Frame();
 		Assert.Equal(-2f, balloon.lastForce.y);
 		Input.SetHorizontal(0f);
@@ -83,26 +81,27 @@ public class LevelObjectTests : GameTest
 	{
 		StartMenu();
 		StartLevel(1, 1);
-		Object.Instantiate(Find("Plate_Group"));
+		Object.Instantiate(Find("Plate_Group"), new Vector3(-12, -4.5f, 0), Quaternion.identity);
 		Engine.Frame();
 		AudioSource push = Find("Sound_Manager/pressurePlate").GetComponent<AudioSource>();
-		Enter("Plate_Group/Plate/Button_Trigger", "Crate");
+		float crateY = Find("Crate").transform.position.y;
+		PutAt("Crate", "Plate_Group/Plate/Button_Trigger", crateY);
 		Assert.False(Find("Plate_Group/Gate_Main_Group/gate_collider").collider.enabled);
 		Assert.Equal(1, push.timesPlayed);
 		Engine.RunFor(0.6f);
 		Assert.Equal(0.3f, Find("Plate_Group/Plate/Button_Group").transform.localScale.y, 2);
 		Assert.True(Find("Plate_Group/Gate_Main_Group/Gate_Scale_Group/Main_Gate").renderer.material.GetColor("_Color").r < 0.05f);
-		Find("Plate_Group/Plate/Button_Trigger").SendMessage("OnTriggerExit", Find("Crate").collider);
+		PutAt("Crate", "Star_2", crateY);
 		Assert.True(Find("Plate_Group/Gate_Main_Group/gate_collider").collider.enabled);
 		Assert.Equal(1, Find("Sound_Manager/pressurePlateReverse").GetComponent<AudioSource>().timesPlayed);
-		Enter("Plate_Group/Plate/Button_Trigger", "Crate");
-		Enter("Plate_Group(Clone)/Plate/Button_Trigger", "Girl");
+		PutAt("Crate", "Plate_Group/Plate/Button_Trigger", crateY);
+		PutAt("Girl", "Plate_Group(Clone)/Plate/Button_Trigger");
 		Assert.False(Ach_Script.achUnlocked[21]);
-		Find("Plate_Group/Plate/Button_Trigger").SendMessage("OnTriggerExit", Find("Crate").collider);
-		Enter("Plate_Group/Plate/Button_Trigger", "Boy");
+		PutAt("Crate", "Star_2", crateY);
+		PutAt("Boy", "Plate_Group/Plate/Button_Trigger");
 		Assert.True(Ach_Script.achUnlocked[21]);
 		Camera_Script.cameraState = 30;
-		Find("Plate_Group(Clone)/Plate/Button_Trigger").SendMessage("OnTriggerExit", Find("Girl").collider);
+		PutAt("Girl", "Teddy");
 		Assert.False(Find("Plate_Group(Clone)/Gate_Main_Group/gate_collider").collider.enabled);
 	}
 
@@ -133,11 +132,11 @@ public class LevelObjectTests : GameTest
 	{
 		StartMenu();
 		StartLevel(1, 1);
-		Enter("Teddy", "Boy");
-		Find("Teddy").SendMessage("OnTriggerExit", Find("Boy").collider);
+		PutAt("Boy", "Teddy");
+		PutAt("Boy", "Balloon_Stand");
 		Engine.RunFor(6f);
 		Assert.False(Ach_Script.achUnlocked[30]);
-		Enter("Teddy", "Boy");
+		PutAt("Boy", "Teddy");
 		Engine.RunFor(6f);
 		Assert.True(Ach_Script.achUnlocked[30]);
 		Assert.Null(Find("Teddy"));

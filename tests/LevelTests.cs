@@ -101,7 +101,7 @@ public class LevelTests : GameTest
 		Assert.Equal(Find("Boy").transform, InGame_Script.currentCharacter);
 		Key(KeyCode.LeftShift);
 		Assert.Equal(2, Ach_Script.numCharacterSwitches - 1);
-		Find("Girl").SendMessage("OnTriggerEnter", Find("Spikes").collider);
+		PutAt("Girl", "Spikes", -6f);
 		Key(KeyCode.RightShift);
 		Assert.Equal(Find("Girl").transform, InGame_Script.currentCharacter);
 		Assert.True(Input_Script.someoneIsDead);
@@ -140,13 +140,13 @@ public class LevelTests : GameTest
 	public void ZoomOutClampsObjectsIntoPartsAndZoomInWakesBalloons()
 	{
 		StartLevel(1, 1);
-		Find("Balloon_Stand").SendMessage("OnTriggerEnter", Find("Boy").collider);
+		PutAt("Boy", "Balloon_Stand");
 		GameObject balloon = Find("Balloon(Clone)");
 		Touch(Hud + "LeftSide_HUD_Group/Zoom_Group/Zoom_Button");
 		Engine.RunFor(1f);
 		Assert.Equal(30, Camera_Script.cameraState);
 		Assert.Equal(1, Ach_Script.numZoomOuts);
-		Assert.Equal(28f, Find("Crate").transform.position.x, 2);
+		Assert.Equal(12f, Find("Crate").transform.position.x, 2);
 		Assert.Equal("Part2", Find("Crate").transform.parent.name);
 		Assert.True(balloon.rigidbody.isKinematic);
 		Key(KeyCode.C);
@@ -163,10 +163,11 @@ public class LevelTests : GameTest
 	{
 		StartLevel(1, 1);
 		GameControler_Script.soundEnabled = false;
-		Find("Plate_Group/Plate/Button_Trigger").SendMessage("OnTriggerEnter", Find("Boy").collider);
+		PutAt("Boy", "Plate_Group/Plate/Button_Trigger");
+		Assert.False(Find("gate_collider").collider.enabled);
 		Assert.Equal(0, Find("Sound_Manager/pressurePlate").GetComponent<AudioSource>().timesPlayed);
 		GameControler_Script.soundEnabled = true;
-		Find("Star_1").SendMessage("OnTriggerEnter", Find("Boy").collider);
+		PutAt("Boy", "Star_1");
 		Engine.Frame();
 		Assert.Equal(1, InGame_Script.starsCollected);
 		Assert.Equal("starOn", Find(Hud + "LeftSide_HUD_Group/HUD_Stars_Group/HUD_Star_1").renderer.material.name);
@@ -181,13 +182,12 @@ public class LevelTests : GameTest
 		StartMenu();
 		StartLevel(1, 1);
 		InGame_Script.starsCollected = 2;
-		Find("Balloon_Stand").SendMessage("OnTriggerEnter", Find("Boy").collider);
-		Engine.Frame();
-		Find("Boy").SendMessage("OnTriggerEnter", Find("Balloon(Clone)").collider);
+		PutAt("Boy", "Balloon_Stand");
+		PutAt("Balloon(Clone)", "Boy", -4.2f);
 		Assert.True(Boy.balloonRiding);
-		Find("Balloon(Clone)").transform.position = new Vector3(14, -2.5f, 0);
-		Find("Girl").transform.position = new Vector3(16, -4.5f, 0);
-		Engine.Frames(2);
+		PutAt("Balloon(Clone)", "centerPositionForBoy", -3.5f);
+		PutAt("Girl", "centerPositionForGirl");
+		Engine.Frame();
 		Assert.True(InGame_Script.levelSuccess);
 		Assert.False(Boy.balloonRiding);
 		Assert.NotNull(Find("SuccessConfetti(Clone)"));

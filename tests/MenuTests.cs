@@ -138,7 +138,8 @@ public class MainScreenTests : GameTest
 		Tap("MainTapToStart/TapToStartButton");
 		Engine.RunFor(1f);
 		Assert.Equal(new[] { 0f, 0.5f }, new[] { tracks[0].volume, tracks[1].volume });
-		InGame_Script.instance.StartCoroutine(InGame_Script.instance.StartSuccess());
+		SkipHelp();
+		ReachGate();
 		Engine.RunFor(1f);
 		Assert.True(tracks[1].volume < 0.2f);
 		Engine.RunFor(5f);

@@ -14,7 +14,7 @@ public class ProgressTests : GameTest
 		Assert.False(GameControler_Script.levelsZone1[1].unlockedFlag || GameControler_Script.levelsZone2[0].unlockedFlag || GameControler_Script.levelsZoneHard1[0].unlockedFlag);
 		StartLevel(1, 1);
 		InGame_Script.starsCollected = 2;
-		InGame_Script.instance.StartCoroutine(InGame_Script.instance.StartSuccess());
+		ReachGate();
 		GameControler_Script.levelsZone1[0].imageCollected = true;
 		GameControler_Script.instance.SaveStats();
 		GameControler_Script.jigsawSolvedZone1 = true;
@@ -164,11 +164,11 @@ public class ProgressTests : GameTest
 		GameControler_Script.levelsZone1[2].starsCollected = 3;
 		StartLevel(1, 3);
 		InGame_Script.starsCollected = 1;
-		InGame_Script.instance.StartCoroutine(InGame_Script.instance.StartSuccess());
+		ReachGate();
 		Assert.Equal(3, GameControler_Script.levelsZone1[2].starsCollected);
 		Assert.True(GameControler_Script.levelsZone1[3].unlockedFlag);
 		StartLevel(1, 11);
-		InGame_Script.instance.StartCoroutine(InGame_Script.instance.StartSuccess());
+		ReachGate();
 		Assert.True(GameControler_Script.levelsZone1[10].clearedFlag);
 		Assert.False(GameControler_Script.levelsZone2[0].unlockedFlag);
 	}

@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine's player loop, which is not rebuilt here: the host side that a
-// test or the host program drives. One Frame() call runs messages, Start, FixedUpdate, Update,
-// coroutines, end-of-frame work, pending destroys and a pending level load.
+// test or the host program drives. One Frame() call runs messages, Start, FixedUpdate, the trigger
+// and collision messages, Update, coroutines, end-of-frame work, pending destroys and a pending
+// level load. Physics sends messages only: rigid-body motion (forces, falling, pushing) is not
+// simulated, so nothing moves a rigid body but the scripts.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,6 +29,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static string levelToLoad;
+		static Dictionary<KeyValuePair<Collider, Collider>, bool> touching = new Dictionary<KeyValuePair<Collider, Collider>, bool>();
 
 		/// <summary>Exceptions thrown by the scripts: logged and kept, and the frame goes on, as in Unity.</summary>
 		public static readonly List<Exception> errors = new List<Exception>();
@@ -35,7 +38,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
-			objects.Clear(); routines.Clear(); doomed.Clear(); messages.Clear(); scenes.Clear(); errors.Clear();
+			objects.Clear(); routines.Clear(); doomed.Clear(); messages.Clear(); scenes.Clear(); errors.Clear(); touching.Clear();
 			levelToLoad = null;
 			Time.Reset(); Input.Reset(); Application.Reset(); Screen.Reset(); PlayerPrefs.Reset(); Debug.logs.Clear();
 			QualitySettings.level = 0; Handheld.moviesPlayed.Clear(); Social.Reset();
@@ -92,6 +95,7 @@ namespace UnityEngine
 				}
 			Time.deltaTime = Time.fixedDeltaTime;
 			Each("FixedUpdate");
+			SendContacts();
 			Time.deltaTime = Time.frameDeltaTime;
 			Each("Update");
 			foreach (GameObject go in Live())
@@ -175,6 +179,49 @@ namespace UnityEngine
 			}
 			foreach (Transform child in go.transform.children.ToArray())
 				if (child.gameObject.activeSelf) ActivationChanged(child.gameObject, active);
+		}
+
+		// ---- trigger and collision messages ----
+		/// <summary>Pairs of enabled colliders on active objects whose world boxes overlap: where either
+		/// is a trigger, OnTriggerEnter, then OnTriggerStay, then OnTriggerExit once they part; where
+		/// neither is and one has a Rigidbody, OnCollisionEnter, then OnCollisionStay. Both objects'
+		/// scripts get the message, each with the other's collider (or a Collision naming it).</summary>
+		static void SendContacts()
+		{
+			List<Collider> colliders = new List<Collider>();
+			List<Bounds> boxes = new List<Bounds>();
+			foreach (GameObject go in Live())
+				if (go.activeInHierarchy)
+					foreach (Component c in go.components)
+						if (c is Collider && ((Collider)c).enabled && !c.destroyed) { colliders.Add((Collider)c); boxes.Add(((Collider)c).bounds); }
+			Dictionary<KeyValuePair<Collider, Collider>, bool> now = new Dictionary<KeyValuePair<Collider, Collider>, bool>();
+			for (int i = 0; i < colliders.Count; i++)
+				for (int j = i + 1; j < colliders.Count; j++)
+				{
+					Collider a = colliders[i], b = colliders[j];
+					bool trigger = a.isTrigger || b.isTrigger;
+					if (a.go == b.go || !Overlap(boxes[i], boxes[j]) || (!trigger && a.rigidbody == null && b.rigidbody == null)) continue;
+					KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(a, b), reverse = new KeyValuePair<Collider, Collider>(b, a);
+					bool before = touching.ContainsKey(pair) || touching.ContainsKey(reverse);
+					now[pair] = trigger;
+					Contact(a, b, trigger ? "OnTrigger" : "OnCollision", before ? "Stay" : "Enter");
+				}
+			foreach (KeyValuePair<KeyValuePair<Collider, Collider>, bool> old in touching)
+			{
+				Collider a = old.Key.Key, b = old.Key.Value;
+				if (old.Value && a && b && !now.ContainsKey(old.Key) && !now.ContainsKey(new KeyValuePair<Collider, Collider>(b, a)))
+					Contact(a, b, "OnTrigger", "Exit");
+			}
+			touching = now;
+		}
+		static bool Overlap(Bounds a, Bounds b)
+		{
+			return a.min.x < b.max.x && a.max.x > b.min.x && a.min.y < b.max.y && a.max.y > b.min.y && a.min.z < b.max.z && a.max.z > b.min.z;
+		}
+		static void Contact(Collider a, Collider b, string kind, string phase)
+		{
+			if (kind == "OnTrigger") { a.go.SendMessage(kind + phase, b); b.go.SendMessage(kind + phase, a); }
+			else { a.go.SendMessage(kind + phase, new Collision(b.go)); b.go.SendMessage(kind + phase, new Collision(a.go)); }
 		}
 
 		// ---- coroutines ----
@@ -270,8 +317,8 @@ namespace UnityEngine
 			foreach (object o in map.Values)
 				if (o is Component && !(o is Transform)) Repoint(o, map);
 			copy.name = source.name + "(Clone)";
-			if (position.HasValue) copy.transform.position = position.Value;
-			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
+			copy.transform.position = position ?? source.transform.position;
+			copy.transform.rotation = rotation ?? source.transform.rotation;
 			AwakenTree(copy);
 			return (Object)map[original];
 		}
