@@ -329,7 +329,7 @@ public static class Scenes
 
 		// the board: three cells side by side, the middle one empty; each room has its ground (layer 8)
 		Transform parts = Root("Level_Parts_Group").transform;
-		parts.gameObject.AddComponent<Shuffle_Script>();
+		parts.gameObject.AddComponent<Shuffle_Script>().columns = 3;
 		Transform room1 = Room(parts, "Part1", -20, 0, 20), room2 = Room(parts, "Part2", 20, -2, 16);
 		GameObject death = Root("Bottom_Death_Collider", 0, -7);
 		death.layer = 12;

@@ -4,7 +4,7 @@ using UnityEngine;
 /// The boy ("Boy") or the girl ("Girl"). The current character walks by the Horizontal axis or the
 /// HUD left and right buttons and jumps with the HUD jump button when standing on ground (layer 8);
 /// the other one stands. Touching a balloon rides it, a jump gets off. A damaging floor (layer 12)
-/// kills the character, who comes back where it last stood. Its collider, glow and shadow objects
+/// kills the character, who comes back where it last stood in its room. Its collider, glow and shadow objects
 /// follow it.
 /// </summary>
 public class CharacterMovement_Script : MonoBehaviour {
@@ -27,7 +27,8 @@ public class CharacterMovement_Script : MonoBehaviour {
 	private float velocityY;
 	private float idleTime;
 	private float deadTime;
-	private Vector3 lastGroundedPosition;
+	private Vector3 lastGroundedPosition; //relative to lastGroundTransform, so the way back moves with its room
+	private Transform lastGroundTransform;
 
 	void Start () {
 		isBoy = name == "Boy";
@@ -47,7 +48,7 @@ public class CharacterMovement_Script : MonoBehaviour {
 		if(deadState != 0){
 			deadTime += Time.deltaTime;
 			if(deadTime > 1f){
-				transform.position = lastGroundedPosition;
+				transform.position = lastGroundTransform ? lastGroundTransform.position + lastGroundedPosition : lastGroundedPosition;
 				velocityY = 0f;
 				deadState = 0;
 				Input_Script.someoneIsDead = false;
@@ -78,7 +79,8 @@ public class CharacterMovement_Script : MonoBehaviour {
 		if(grounded){
 			velocityY = 0f;
 			transform.position = new Vector3(transform.position.x, hit.point.y, transform.position.z);
-			lastGroundedPosition = transform.position;
+			lastGroundTransform = hit.transform;
+			lastGroundedPosition = transform.position - lastGroundTransform.position;
 			if(controlled && Input_Script.jumpButtonDown){
 				velocityY = jumpSpeed;
 				Sound_Manager_Script.instance.PlaySound(soundsList.jump);

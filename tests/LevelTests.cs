@@ -159,6 +159,33 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void ZoomedOutATapSlidesARoomWithWhatItHoldsIntoTheEmptyCell()
+	{
+		StartLevel(1, 1);
+		AudioSource start = Find("Sound_Manager/shuffleStart").GetComponent<AudioSource>(), end = Find("Sound_Manager/shuffleEnd").GetComponent<AudioSource>();
+		Touch(Hud + "LeftSide_HUD_Group/Zoom_Group/Zoom_Button");
+		Engine.RunFor(1f);
+		Tap("Part1", "Camera");
+		Assert.Equal(1, start.timesPlayed);
+		Assert.Equal(0, end.timesPlayed);
+		Engine.RunFor(0.5f);
+		Assert.Equal(Vector3.zero, Find("Part1").transform.position);
+		Assert.Equal(1, end.timesPlayed);
+		Assert.Equal(1f, Find("Star_1").transform.position.x, 3);
+		Assert.Equal(-6f, Find("Boy").transform.position.x, 3);
+		Tap("Part2", "Camera");
+		Engine.RunFor(0.5f);
+		Assert.Equal(20f, Find("Part2").transform.position.x);
+		Assert.Equal(1, start.timesPlayed);
+		Touch(Hud + "LeftSide_HUD_Group/Zoom_Group/Zoom_Button");
+		Engine.RunFor(1f);
+		Input.SetHorizontal(1f);
+		Engine.RunFor(3.5f);
+		Assert.Equal(-4.5f, Find("Boy").transform.position.y, 3);
+		Assert.InRange(Find("Boy").transform.position.x, 10.5f, 12.5f);
+	}
+
+	[Fact]
 	public void StarsAreCollectedOnce()
 	{
 		StartLevel(1, 1);
