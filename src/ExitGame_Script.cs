@@ -50,6 +50,7 @@ public class ExitGame_Script : MonoBehaviour {
 	
 	void Update () {
         getButtonClicks();
+        GetKeyInputs();
 		ButtonDance();
 		
 		if(Input.GetKeyDown(KeyCode.Escape)){

@@ -48,6 +48,7 @@ public class HelpScreen_Script : MonoBehaviour
 	void Update () 
 	{
 		getButtonClicks();
+		GetKeyInputs();
 		
 		SetHelpGroupPosition();
 		

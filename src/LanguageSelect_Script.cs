@@ -28,6 +28,7 @@ public class LanguageSelect_Script : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		getButtonClicks();
+		GetKeyInputs();
 		ButtonDance();
 		// Escape closes the popup only when the settings screen is open; the popup opened from the
 		// menu does not react to it.

@@ -127,6 +127,7 @@ public class MainScreen_Script : MonoBehaviour {
 				}
 			}
 			getButtonClicks();
+			GetKeyInputs();
 		}
 	}
 	void getButtonClicks () {		

@@ -58,6 +58,7 @@ public class SettingsScreen_Script : MonoBehaviour {
 		ButtonDance();
 		if(disableAllClicks)
 			return;
+		GetKeyInputs();
 		if(Input.GetKeyDown(KeyCode.Escape)){
 			print("Cancel");
 			DestroyPopup(true);

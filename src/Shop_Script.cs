@@ -84,7 +84,7 @@ public class Shop_Script : MonoBehaviour {
 			DisplayBusyStatus();
 		} else {
 			getButtonClicks();
-			
+			if (!disableAllClicks) GetKeyInputs();
 			if (Input.GetKeyDown (KeyCode.Escape)) {
 				print ("Back");
 				DestroyShop();

@@ -18,6 +18,8 @@ public class MenuTests : GameTest
 		Tap("HelpLeft/LeftButton");
 		Tap("HelpLeft/LeftButton");
 		Assert.Equal(0f, Find("Help_Group").transform.localPosition.x, 3);
+		Key(KeyCode.RightArrow);
+		Assert.Equal(0f, Find("HelpLeft").transform.localPosition.y);
 		Tap("HelpBack/BackButton");
 		Assert.Equal(Screens.mainScreen, MenuSelect_Script.screenToLoad);
 	}
@@ -25,6 +27,17 @@ public class MenuTests : GameTest
 
 public class MainScreenTests : GameTest
 {
+	[Fact]
+	public void ArrowKeysMoveTheHighlightAndReturnPressesIt()
+	{
+		StartMenu();
+		Key(KeyCode.RightArrow);
+		Assert.True(Find("MainShop").transform.localScale.x > 1f);
+		Assert.Equal(1f, Find("MainTapToStart").transform.localScale.x);
+		Key(KeyCode.Return);
+		Assert.NotNull(Find("ShopScreen(Clone)"));
+	}
+
 	[Fact]
 	public void DocsRingDashboardsMoreGamesAndExit()
 	{
@@ -124,8 +137,9 @@ public class MainScreenTests : GameTest
 		Tap("BatchYes/BatchYesButton");
 		Assert.Null(Find("BatchOffer(Clone)"));
 		Assert.False(MenuSelect_Script.disableAllClicks);
-		// The main screen's ring has a layout for the Google and Amazon builds only.
-		Assert.All(Engine.errors, e => Assert.Contains("MainScreen_Script.Start", e.StackTrace));
+		// The main screen's ring has a layout for the Google and Amazon builds only: Start stops
+		// before the key highlight is set, so the main screen's keys fail too.
+		Assert.All(Engine.errors, e => Assert.Matches("MainScreen_Script.(Start|GetKeyInputs)", e.StackTrace));
 		Engine.errors.Clear();
 	}
 
