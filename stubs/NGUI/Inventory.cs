@@ -6,18 +6,18 @@ using UnityEngine;
 public class InvBaseItem
 {
 	public int id;
-	public string name;
 	public int minItemLevel = 1;
 	public int maxItemLevel = 1;
 }
 
 public class InvGameItem
 {
-	public enum Quality { Broken, Cursed, Damaged, Worn, Sturdy, Polished, Improved, Crafted, Superior, Enchanted, Epic, Legendary }
+	/// <summary>Values 0 to 11, as EquipItems draws them.</summary>
+	public enum Quality { }
 
 	public readonly int itemID;
 	public readonly InvBaseItem baseItem;
-	public Quality quality = Quality.Sturdy;
+	public Quality quality;
 	public int itemLevel = 1;
 
 	public InvGameItem(int id, InvBaseItem baseItem) { itemID = id; this.baseItem = baseItem; }
