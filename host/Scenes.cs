@@ -330,15 +330,15 @@ public static class Scenes
 		// the board: three cells side by side, the middle one empty; each room has its ground (layer 8)
 		Transform parts = Root("Level_Parts_Group").transform;
 		parts.gameObject.AddComponent<Shuffle_Script>().columns = 3;
-		Transform room1 = Room(parts, "Part1", -20, 0, 20), room2 = Room(parts, "Part2", 20, -2, 16);
+		Transform room1 = Room(parts, "Part1", -20, 2, 16), room2 = Room(parts, "Part2", 20, 0, 20);
 		GameObject death = Root("Bottom_Death_Collider", 0, -7);
 		death.layer = 12;
 		death.transform.localScale = new Vector3(100, 1, 4);
 		Add<BoxCollider>(death).isTrigger = true;
 		Root("Objects_Group").AddComponent<Objects_Script>();
 
-		Character("Boy", "boy_anim", "Box03", -26);
-		Character("Girl", "girl_anim", "girl", -23);
+		Character("Boy", "boy_anim", "Box03", -23);
+		Character("Girl", "girl_anim", "girl", -20);
 
 		Transform gate = Make(room2, "Final_Gate_Group", 3, -4.5f).transform;
 		Make(gate, "centerPosition", 0, 1);
@@ -485,14 +485,14 @@ public static class Scenes
 	}
 
 	/// <summary>Three stars, the crate and the balloons in Objects_Group (they ride in their room
-	/// while zoomed out); the stand and the teddy in the first room; the plate, the gate and the
-	/// spikes' pit in the second; the hidden picture above it.</summary>
+	/// while zoomed out); the spikes' pit, the teddy and the stand in the first room; the plate and
+	/// the gate in the second, the hidden picture above it.</summary>
 	static void LevelObjects(Transform room1, Transform room2)
 	{
 		Transform objects = GameObject.Find("Objects_Group").transform;
-		Star(objects, "Star_1", -19, -4);
+		Star(objects, "Star_1", -17, -4);
 		Star(objects, "Star_2", 16, -4);
-		Star(objects, "Star_3", -26, -2.6f);
+		Star(objects, "Star_3", -23, -2.6f);
 
 		GameObject crate = Make(objects, "Crate", 11, -3);
 		crate.layer = 2;
@@ -501,7 +501,7 @@ public static class Scenes
 		crate.AddComponent<Crate_Script>();
 
 		// a trigger for the characters, and solid for the crate
-		GameObject spikes = Make(room2, "Spikes", 8, -6);
+		GameObject spikes = Make(room1, "Spikes", -8, -6);
 		spikes.layer = 12;
 		spikes.transform.localScale = new Vector3(4, 1, 4);
 		spikes.AddComponent<BoxCollider>().isTrigger = true;
@@ -516,7 +516,7 @@ public static class Scenes
 		Balloon_Script bs = balloon.AddComponent<Balloon_Script>();
 		bs.particles = Prefab("BalloonParticles");
 		Show(bs.particles.transform, "balloonParticles");
-		GameObject stand = Make(room1, "Balloon_Stand", 5, -4);
+		GameObject stand = Make(room1, "Balloon_Stand", 6, -4);
 		Add<BoxCollider>(stand).isTrigger = true;
 		Balloon_Stand_Script st = stand.AddComponent<Balloon_Stand_Script>();
 		st.balloonPrefab = balloon;
@@ -541,7 +541,7 @@ public static class Scenes
 		ji.hudParticles = Prefab("HudParticles");
 		ji.easeInOutElastic = ji.sinCurve = ji.scaleCurve = Curve();
 
-		GameObject teddy = Make(room1, "Teddy", -9, -4);
+		GameObject teddy = Make(room1, "Teddy", -5, -4);
 		Add<BoxCollider>(teddy).isTrigger = true;
 		teddy.AddComponent<Teddy_Collider_Script>();
 	}

@@ -36,7 +36,7 @@ public class LevelObjectTests : GameTest
 		StartLevel(1, 1);
 		PutAt("Boy", "Balloon_Stand");
 		GameObject first = Find("Balloon(Clone)");
-		Assert.Equal(new Vector3(-15, -1.3f, 0), first.transform.position);
+		Assert.Equal(new Vector3(-14, -1.3f, 0), first.transform.position);
 		Assert.Equal("Objects_Group", first.transform.parent.name);
 		Assert.Equal("red", first.transform.Find("visual_group/visual").renderer.material.mainTexture.name);
 		PutAt("Girl", "Balloon_Stand");

@@ -171,8 +171,8 @@ public class LevelTests : GameTest
 		Engine.RunFor(0.5f);
 		Assert.Equal(Vector3.zero, Find("Part1").transform.position);
 		Assert.Equal(1, end.timesPlayed);
-		Assert.Equal(1f, Find("Star_1").transform.position.x, 3);
-		Assert.Equal(-6f, Find("Boy").transform.position.x, 3);
+		Assert.Equal(3f, Find("Star_1").transform.position.x, 3);
+		Assert.Equal(-3f, Find("Boy").transform.position.x, 3);
 		Tap("Part2", "Camera");
 		Engine.RunFor(0.5f);
 		Assert.Equal(20f, Find("Part2").transform.position.x);
@@ -182,7 +182,7 @@ public class LevelTests : GameTest
 		Input.SetHorizontal(1f);
 		Engine.RunFor(3.5f);
 		Assert.Equal(-4.5f, Find("Boy").transform.position.y, 3);
-		Assert.InRange(Find("Boy").transform.position.x, 10.5f, 12.5f);
+		Assert.InRange(Find("Boy").transform.position.x, 13.5f, 15.5f);
 	}
 
 	[Fact]

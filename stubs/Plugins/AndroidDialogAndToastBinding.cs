@@ -2,6 +2,7 @@
 // its buttons are pressed by the host or a test; a stored image is written as a real file under
 // the gallery folder that the host sets.
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 public class AndroidDialogAndToastBinding
@@ -13,6 +14,8 @@ public class AndroidDialogAndToastBinding
 
 	/// <summary>Host side: where the gallery keeps its files.</summary>
 	public static string galleryFolder = Path.Combine(Path.GetTempPath(), "gallery");
+	/// <summary>The files stored, as folder/file.</summary>
+	public static readonly List<string> stored = new List<string>();
 	/// <summary>The dialog on screen (title, message, three buttons, icon, tag), or null.</summary>
 	public string[] dialog;
 
@@ -35,5 +38,6 @@ public class AndroidDialogAndToastBinding
 		string dir = Path.Combine(galleryFolder, folder);
 		Directory.CreateDirectory(dir);
 		File.WriteAllBytes(Path.Combine(dir, fileName), bytes);
+		stored.Add(folder + "/" + fileName);
 	}
 }

@@ -20,6 +20,8 @@ public static class BillingPlugin
 		{ "room2unlock", "0.99" }, { "room3unlock", "0.99" }, { "hardroom1unlock", "0.99" }, { "allunlock", "2.99" }
 	};
 	public static readonly List<string> calls = new List<string>();
+	/// <summary>What the plugin answered the game: method and message.</summary>
+	public static readonly List<string> answers = new List<string>();
 	static readonly List<string> bought = new List<string>();
 	static bool paid;
 	static string[] offer;
@@ -42,7 +44,7 @@ public static class BillingPlugin
 		offer = new[] { codes, title, text };
 		if (listening) SendOffer();
 	}
-	public static void Reset() { paid = false; offer = null; listening = false; offline = false; bought.Clear(); calls.Clear(); }
+	public static void Reset() { paid = false; offer = null; listening = false; offline = false; bought.Clear(); calls.Clear(); answers.Clear(); }
 
 	static void Call(string method, object[] args)
 	{
@@ -79,5 +81,9 @@ public static class BillingPlugin
 		offer = null;
 	}
 
-	static void Send(string method, string message) { AndroidJavaObject.UnitySendMessage(Receiver, method, message); }
+	static void Send(string method, string message)
+	{
+		answers.Add(method + " " + message);
+		AndroidJavaObject.UnitySendMessage(Receiver, method, message);
+	}
 }
