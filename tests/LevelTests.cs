@@ -165,6 +165,7 @@ public class LevelTests : GameTest
 		AudioSource start = Find("Sound_Manager/shuffleStart").GetComponent<AudioSource>(), end = Find("Sound_Manager/shuffleEnd").GetComponent<AudioSource>();
 		Touch(Hud + "LeftSide_HUD_Group/Zoom_Group/Zoom_Button");
 		Engine.RunFor(1f);
+		PutAt("Girl", "Spikes", -6f);
 		Tap("Part1", "Camera");
 		Assert.Equal(1, start.timesPlayed);
 		Assert.Equal(0, end.timesPlayed);
@@ -173,6 +174,8 @@ public class LevelTests : GameTest
 		Assert.Equal(1, end.timesPlayed);
 		Assert.Equal(3f, Find("Star_1").transform.position.x, 3);
 		Assert.Equal(-3f, Find("Boy").transform.position.x, 3);
+		Engine.RunFor(1f);
+		Assert.Equal(new Vector3(0, -4.5f, 0), Find("Girl").transform.position);
 		Tap("Part2", "Camera");
 		Engine.RunFor(0.5f);
 		Assert.Equal(20f, Find("Part2").transform.position.x);
