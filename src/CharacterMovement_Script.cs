@@ -4,8 +4,8 @@ using UnityEngine;
 /// The boy ("Boy") or the girl ("Girl"). The current character walks by the Horizontal axis or the
 /// HUD left and right buttons and jumps with the HUD jump button when standing on ground (layer 8);
 /// the other one stands. Touching a balloon rides it, a jump gets off. A damaging floor (layer 12)
-/// kills the character, who comes back where it last stood in its room. Its collider, glow and shadow objects
-/// follow it.
+/// kills the character, who comes back where it last stood in its room. Its collider, glow and
+/// shadow objects follow it.
 /// </summary>
 public class CharacterMovement_Script : MonoBehaviour {
 
