@@ -156,7 +156,7 @@ public static class Program
 		now["scene"] = Application.loadedLevelName;
 		if (Application.loadedLevelName == Scenes.Menu) now["screen"] = MenuSelect_Script.screenToLoad.ToString();
 		foreach (string popup in popups)
-			if (GameObject.Find(popup + "(Clone)") != null && OnScreen(GameObject.Find(popup + "(Clone)"))) now["popup " + popup] = "open";
+			if (Shows(popup + "(Clone)")) now["popup " + popup] = "open";
 		if (Application.loadedLevelName == Scenes.Menu && MenuSelect_Script.screenToLoad == Screens.levelSelectScreen)
 		{
 			Level[][] zones = { GameControler_Script.levelsZone1, GameControler_Script.levelsZone2, GameControler_Script.levelsZone3, GameControler_Script.levelsZoneHard1 };
@@ -185,7 +185,7 @@ public static class Program
 			now["paused"] = InGame_Script.gamePaused ? "yes" : "no";
 			now["level finished"] = InGame_Script.levelSuccess ? "yes" : "no";
 			for (int i = 0; i < panels.Length; i += 2)
-				if (GameObject.Find(panels[i]) != null && OnScreen(GameObject.Find(panels[i]))) now["panel " + panels[i + 1]] = "shown";
+				if (Shows(panels[i])) now["panel " + panels[i + 1]] = "shown";
 		}
 		now["music"] = GameControler_Script.musicEnabled ? "on" : "off";
 		now["sound"] = GameControler_Script.soundEnabled ? "on" : "off";
@@ -225,6 +225,13 @@ public static class Program
 	}
 
 	static string Place(Transform t) { return string.Format(CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0})", t.position.x, t.position.y); }
+
+	/// <summary>The active object found by name is on screen.</summary>
+	static bool Shows(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		return go != null && OnScreen(go);
+	}
 
 	static bool OnScreen(GameObject go)
 	{
