@@ -201,15 +201,15 @@ namespace UnityEngine
 					Collider a = colliders[i], b = colliders[j];
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (a.go == b.go || !Overlap(boxes[i], boxes[j]) || (!trigger && a.rigidbody == null && b.rigidbody == null)) continue;
-					KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(a, b), reverse = new KeyValuePair<Collider, Collider>(b, a);
-					bool before = touching.ContainsKey(pair) || touching.ContainsKey(reverse);
+					// Colliders come in the scene's order, so a pair is always (earlier, later).
+					KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(a, b);
 					now[pair] = trigger;
-					Contact(a, b, trigger ? "OnTrigger" : "OnCollision", before ? "Stay" : "Enter");
+					Contact(a, b, trigger ? "OnTrigger" : "OnCollision", touching.ContainsKey(pair) ? "Stay" : "Enter");
 				}
 			foreach (KeyValuePair<KeyValuePair<Collider, Collider>, bool> old in touching)
 			{
 				Collider a = old.Key.Key, b = old.Key.Value;
-				if (old.Value && a && b && !now.ContainsKey(old.Key) && !now.ContainsKey(new KeyValuePair<Collider, Collider>(b, a)))
+				if (old.Value && a && b && !now.ContainsKey(old.Key))
 					Contact(a, b, "OnTrigger", "Exit");
 			}
 			touching = now;
