@@ -12,6 +12,7 @@
 //   dialog <positive|negative|neutral>  presses that button of the native dialog on screen
 //   wait <seconds>               lets the game run
 //   show                         prints the whole state, not only what changed
+// tap, touch and drag reach only an object whose point is on the screen.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -133,11 +134,13 @@ public static class Program
 		return false;
 	}
 
+	/// <summary>The object a finger can reach: found by name and on the screen.</summary>
 	static GameObject Shown(string path)
 	{
 		GameObject go = GameObject.Find(path);
-		if (go == null) Console.WriteLine("  no object " + path + " is shown");
-		return go;
+		if (go != null && OnScreen(go)) return go;
+		Console.WriteLine("  no object " + path + " is shown");
+		return null;
 	}
 
 	static Vector3 ScreenPoint(GameObject go) { return CameraFor(go).WorldToScreenPoint(go.transform.position); }
@@ -163,6 +166,9 @@ public static class Program
 			Level[] levels = zones[LevelSelectScreen_Script.selectedZone - 1];
 			now["levels open in zone " + LevelSelectScreen_Script.selectedZone] = string.Join(" ", Enumerable.Range(1, levels.Length).Where(i => levels[i - 1].unlockedFlag));
 		}
+		// The zone page in view, from the zones group's position: one page every 21.5 units.
+		if (Application.loadedLevelName == Scenes.Menu && MenuSelect_Script.screenToLoad == Screens.ZoneSelectScreen)
+			now["zone in view"] = "" + (Mathf.RoundToInt(-GameObject.Find("ZoneSelectZonesGroup/Visual_Group").transform.localPosition.x / 21.5f) + 1);
 		if (Application.loadedLevelName == Scenes.Menu && MenuSelect_Script.screenToLoad == Screens.JigsawScreen)
 		{
 			string[] cells = Enumerable.Repeat("-", 12).ToArray();

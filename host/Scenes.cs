@@ -228,8 +228,9 @@ public static class Scenes
 			Make(page, "Visual_Group/CollectEnoughStars");
 			Label(page, "Stars_Group/starsCollected");
 			if (i == 0) continue;
-			z.buyButtonsTList[i - 1] = Button(page, "Buy" + (i + 1), "BuyButton" + (i + 1), 5, -7, 2);
-			z.previewButtonsTList[i - 1] = Button(page, "Preview" + (i + 1), "PreviewButton" + (i + 1), -5, -7, 2);
+			// Within 3.5 of the page's centre, so they are off the screen while a neighbour page is in view.
+			z.buyButtonsTList[i - 1] = Button(page, "Buy" + (i + 1), "BuyButton" + (i + 1), 3, -7, 2);
+			z.previewButtonsTList[i - 1] = Button(page, "Preview" + (i + 1), "PreviewButton" + (i + 1), -3, -7, 2);
 		}
 		Make(s, "ZoneSelectSelectorGroup/Selector_Group");
 		for (int i = 1; i <= 5; i++) Make(s, "ZoneSelectSelectorGroup/Dots_Group/dot" + i);
