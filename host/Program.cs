@@ -137,10 +137,9 @@ public static class Program
 	/// <summary>The object a finger can reach: found by name and on the screen.</summary>
 	static GameObject Shown(string path)
 	{
-		GameObject go = GameObject.Find(path);
-		if (go != null && OnScreen(go)) return go;
-		Console.WriteLine("  no object " + path + " is shown");
-		return null;
+		GameObject go = Shows(path);
+		if (go == null) Console.WriteLine("  no object " + path + " is shown");
+		return go;
 	}
 
 	static Vector3 ScreenPoint(GameObject go) { return CameraFor(go).WorldToScreenPoint(go.transform.position); }
@@ -159,7 +158,7 @@ public static class Program
 		now["scene"] = Application.loadedLevelName;
 		if (Application.loadedLevelName == Scenes.Menu) now["screen"] = MenuSelect_Script.screenToLoad.ToString();
 		foreach (string popup in popups)
-			if (Shows(popup + "(Clone)")) now["popup " + popup] = "open";
+			if (Shows(popup + "(Clone)") != null) now["popup " + popup] = "open";
 		if (Application.loadedLevelName == Scenes.Menu && MenuSelect_Script.screenToLoad == Screens.levelSelectScreen)
 		{
 			Level[][] zones = { GameControler_Script.levelsZone1, GameControler_Script.levelsZone2, GameControler_Script.levelsZone3, GameControler_Script.levelsZoneHard1 };
@@ -191,7 +190,7 @@ public static class Program
 			now["paused"] = InGame_Script.gamePaused ? "yes" : "no";
 			now["level finished"] = InGame_Script.levelSuccess ? "yes" : "no";
 			for (int i = 0; i < panels.Length; i += 2)
-				if (Shows(panels[i])) now["panel " + panels[i + 1]] = "shown";
+				if (Shows(panels[i]) != null) now["panel " + panels[i + 1]] = "shown";
 		}
 		now["music"] = GameControler_Script.musicEnabled ? "on" : "off";
 		now["sound"] = GameControler_Script.soundEnabled ? "on" : "off";
@@ -232,11 +231,11 @@ public static class Program
 
 	static string Place(Transform t) { return string.Format(CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0})", t.position.x, t.position.y); }
 
-	/// <summary>The active object found by name is on screen.</summary>
-	static bool Shows(string name)
+	/// <summary>The active object found by name, when it is on screen; else null.</summary>
+	static GameObject Shows(string name)
 	{
 		GameObject go = GameObject.Find(name);
-		return go != null && OnScreen(go);
+		return go != null && OnScreen(go) ? go : null;
 	}
 
 	static bool OnScreen(GameObject go)
