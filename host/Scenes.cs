@@ -124,7 +124,7 @@ public static class Scenes
 		select.shopPrefab = Shop();
 		select.watchVideoAdPrefab = Popup<WatchVideoAd_Script>("WatchVideoAd", new[] { "VideoNo", "VideoYes" }, "VideoAdDesc");
 		select.settingsScreen = Settings();
-		select.languageSelectPrefab = LanguagePicker();
+		select.languageSelectPrefab = select.settingsScreen.GetComponent<SettingsScreen_Script>().languageSelectPrefab = LanguagePicker();
 		select.batchOfferPrefab = Popup<BatchOfferGroup_Script>("BatchOffer", new[] { "BatchYes" });
 		Label(select.batchOfferPrefab.transform, "Title");
 		Label(select.batchOfferPrefab.transform, "Text");

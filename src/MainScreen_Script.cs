@@ -39,8 +39,8 @@ public class MainScreen_Script : MonoBehaviour {
 		float radius = 3f;
 		float startAngle = 0;
 		// The ring order here must match the array built next, since the angles are assigned by
-		// array index.
-		if(GameControler_Script.currentAndroidBuildType == androidBuildType.GooglePlayStore){
+		// array index. Every build but Amazon's takes the Google layout.
+		if(GameControler_Script.currentAndroidBuildType != androidBuildType.Amazon){
 			docsNumber = 5;
 			startAngle = 0.31415927f;
 			transform.Find("MainGC/Visual_Group/Visual").renderer.material.mainTexture = googleAch;
@@ -107,11 +107,15 @@ public class MainScreen_Script : MonoBehaviour {
 		}
 		// The ring keeps animating even while disableAllClicks is set, so an open or close in
 		// progress finishes under an overlay screen. Escape closes the ring before any other
-		// Escape handling below.
+		// Escape handling below: an opening ring closes back from where it is.
 		if(docStatus > 0){
 			MoveDocumentButtons();
 			if(Input.GetKeyDown (KeyCode.Escape)){
-				docStatus = 40;
+				if(docStatus == 20){
+					docStatus = 50;
+				}else if(docStatus == 30){
+					docStatus = 40;
+				}
 			}
 		}
 		if(MenuSelect_Script.disableAllClicks){

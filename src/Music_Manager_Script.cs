@@ -96,10 +96,11 @@ public class Music_Manager_Script : MonoBehaviour {
 	}	
 	public void StopAllMusic(){
 		print("StopAllMusic");
-		// Volumes are zeroed but the sources keep playing.
+		// Volumes are zeroed but the sources keep playing; a crossfade under way stops too.
 		musicList[0].volume=0;				
 		musicList[1].volume=0;				
 		musicFadeStartTime=0;
+		changeMusic=0;
 	}
 	public void StartAllMusic(){
 		print("StartAllMusic");

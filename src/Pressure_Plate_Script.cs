@@ -6,6 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Pressure_Plate_Script : MonoBehaviour {
   bool buttonPushed = false;
+  bool pushCounted;
   Collider gateCollider;
   Transform buttonGroupTransform;
   float currentButtonScale;
@@ -56,7 +57,8 @@ public class Pressure_Plate_Script : MonoBehaviour {
     if(!buttonPushed){
       // Objects whose names contain "Crate" are not counted in numButtonsPressed. Only other
       // objects count toward achievement 21.
-      if(!(other.name.Contains("Crate"))){
+      pushCounted = !(other.name.Contains("Crate"));
+      if(pushCounted){
         Ach_Script.numButtonsPressed++;
       }
       PushButton();
@@ -70,7 +72,8 @@ public class Pressure_Plate_Script : MonoBehaviour {
     // Stay also pushes the plate, which catches an object already overlapping when triggers become
     // active. buttonPushed stops a second count.
     if(!buttonPushed){
-      if(!(other.name.Contains("Crate"))){
+      pushCounted = !(other.name.Contains("Crate"));
+      if(pushCounted){
         Ach_Script.numButtonsPressed++;
       }
       PushButton();
@@ -83,7 +86,8 @@ public class Pressure_Plate_Script : MonoBehaviour {
     // Any single exit releases the plate, even if another object is still on it. Stay will push it
     // again on the next physics step.
     if(buttonPushed){
-      if(!(other.name.Contains("Crate"))){
+      // Only the push that was counted is taken back, whichever object leaves.
+      if(pushCounted){
         Ach_Script.numButtonsPressed--;
       }
       ReleaseButton();

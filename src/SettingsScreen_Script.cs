@@ -16,6 +16,10 @@ public class SettingsScreen_Script : MonoBehaviour {
 	
 	public Texture2D[] flagTextures;
 	/// <summary>
+	/// The language picker this popup opens, in the menu and in a level alike.
+	/// </summary>
+	public GameObject languageSelectPrefab;
+	/// <summary>
 	/// Set while the language picker is open; input and Escape are then ignored, though the buttons
 	/// keep moving.
 	/// </summary>
@@ -156,7 +160,7 @@ public class SettingsScreen_Script : MonoBehaviour {
 			GameControler_Script.instance.SaveQualitySettings();
 		}
 		else if(index==6){
-			GameObject go=(GameObject)Instantiate(GameObject.Find("MenuGroup").GetComponent<MenuSelect_Script>().languageSelectPrefab);
+			GameObject go=(GameObject)Instantiate(languageSelectPrefab);
 			go.transform.localPosition=new Vector3(0,0,-11);
 			disableAllClicks=true;
 		}		

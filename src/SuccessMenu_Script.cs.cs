@@ -758,13 +758,13 @@ public class SuccessMenu_Script : MonoBehaviour {
 
 	public static float GetIOSVersion()
 	{
-		// 4.3 is returned off iOS or when parsing fails. Only the first character is read, so
-		// "10.2" gives 1.
+		// 4.3 is returned off iOS or when parsing fails. Only the major version is read, so
+		// "10.2" gives 10.
 		float ver = 4.3f;
 		if (Application.platform == RuntimePlatform.IPhonePlayer)
 		{
 			string osVersion = SystemInfo.operatingSystem.Replace( "iPhone OS ", string.Empty ); 
-			float.TryParse( osVersion.Substring(0,1), out ver );
+			float.TryParse( osVersion.Split('.')[0], out ver );
 		}
 		return ver;
 	}

@@ -194,6 +194,12 @@ public class WatchVideoAd_Script : MonoBehaviour {
 					GameControler_Script.instance.SaveData();
 					Ads_Script.ShowVideoAd(GameControler_Script.adColonyUnlockZoneID);
 				}
+				else
+				{
+					// No video to show, so no callback will come: close as No does.
+					DestroyPopup(true);
+					return;
+				}
 				
 				if(GameControler_Script.musicEnabled)
 				{

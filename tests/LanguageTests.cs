@@ -44,6 +44,15 @@ public class LanguageTests : GameTest
 		Assert.Equal("Música", Get<UILabel>("SettingsScreen(Clone)/Texts/Music").text);
 		Assert.Equal("flag_Spanish", Find("Language/Visual_Group/icon").renderer.material.mainTexture.name);
 		Assert.False(SettingsScreen_Script.disableAllClicks);
+
+		GameObject settings = Get<MenuSelect_Script>("MenuGroup").settingsScreen;
+		StartLevel(1, 1);
+		Transform inLevel = ((GameObject)UnityEngine.Object.Instantiate(settings)).transform;
+		inLevel.parent = Find("HUD_Main_Group").transform;
+		inLevel.localPosition = new Vector3(0, 0, -120);
+		Engine.Frame();
+		Tap("Language/LanguageButton", "HUD_Camera");
+		Assert.NotNull(Find("LanguageSelect(Clone)"));
 	}
 
 	[Fact]

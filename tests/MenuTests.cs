@@ -72,6 +72,12 @@ public class MainScreenTests : GameTest
 		Key(KeyCode.Escape);
 		Tap("ExitYes/ExitYesButton");
 		Assert.True(Application.quitRequested);
+
+		Restart();
+		GameControler_Script.currentAndroidBuildType = androidBuildType.MAC;
+		StartMenu();
+		Key(KeyCode.Escape);
+		Assert.NotNull(Find("ExitGame(Clone)"));
 	}
 
 	[Fact]
@@ -137,10 +143,6 @@ public class MainScreenTests : GameTest
 		Tap("BatchYes/BatchYesButton");
 		Assert.Null(Find("BatchOffer(Clone)"));
 		Assert.False(MenuSelect_Script.disableAllClicks);
-		// The main screen's ring has a layout for the Google and Amazon builds only: Start stops
-		// before the key highlight is set, so the main screen's keys fail too.
-		Assert.All(Engine.errors, e => Assert.Matches("MainScreen_Script.(Start|GetKeyInputs)", e.StackTrace));
-		Engine.errors.Clear();
 	}
 
 	[Fact]
@@ -150,7 +152,12 @@ public class MainScreenTests : GameTest
 		AudioSource[] tracks = Get<Music_Manager_Script>("Music_Manager").musicList;
 		Assert.Equal(0.5f, tracks[0].volume);
 		Tap("MainTapToStart/TapToStartButton");
+		Engine.Frames(3);
+		GameControler_Script.musicEnabled = false;
 		Engine.RunFor(1f);
+		Assert.Equal(new[] { 0f, 0f }, new[] { tracks[0].volume, tracks[1].volume });
+		GameControler_Script.musicEnabled = true;
+		Engine.Frame();
 		Assert.Equal(new[] { 0f, 0.5f }, new[] { tracks[0].volume, tracks[1].volume });
 		SkipHelp();
 		ReachGate();
@@ -247,6 +254,13 @@ public class LevelSelectTests : GameTest
 		Assert.Equal("11", Get<UILabel>("Level11/Visual_Group/Number").text);
 		Tap("Level3/LevelButton3");
 		Assert.Null(Find("WatchVideoAd(Clone)"));
+		VideoAds.withdrawn.Add(GameControler_Script.adColonyUnlockZoneID);
+		Tap("Level2/LevelButton2");
+		Tap("VideoYes/VideoYesButton");
+		Assert.Null(Find("WatchVideoAd(Clone)"));
+		Assert.False(MenuSelect_Script.disableAllClicks || GameControler_Script.levelsZone1[1].unlockedFlag);
+		Assert.Equal(0.5f, Get<Music_Manager_Script>("Music_Manager").musicList[0].volume);
+		VideoAds.withdrawn.Clear();
 		Tap("Level2/LevelButton2");
 		Tap("VideoYes/VideoYesButton");
 		Engine.Frames(2);
