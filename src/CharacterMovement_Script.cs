@@ -44,7 +44,7 @@ public class CharacterMovement_Script : MonoBehaviour {
 		if(stopPhysics || InGame_Script.gamePaused || InGame_Script.levelSuccess){
 			return;
 		}
-		bool controlled = InGame_Script.currentCharacter == transform && (Camera_Script.cameraState == 10 || Camera_Script.cameraState == 30);
+		bool controlled = InGame_Script.currentCharacter == transform && (Camera_Script.cameraState == (int)Camera_Script.states.ZOOM_IN || Camera_Script.cameraState == (int)Camera_Script.states.ZOOM_OUT);
 		if(deadState != 0){
 			deadTime += Time.deltaTime;
 			if(deadTime > 1f){

@@ -291,8 +291,8 @@ public class InGame_Script : MonoBehaviour
 			return;
 		}
 
-		// Switching is allowed only in camera states 10 and 30.
-		if (Camera_Script.cameraState != 10 && Camera_Script.cameraState != 30)
+		// Switching is allowed only zoomed in or zoomed out.
+		if (Camera_Script.cameraState != (int) Camera_Script.states.ZOOM_IN && Camera_Script.cameraState != (int) Camera_Script.states.ZOOM_OUT)
 		{
 			return;
 		}
@@ -754,8 +754,8 @@ public class InGame_Script : MonoBehaviour
 
 
 
-			// Resumes the active character's animation only in camera state 10.
-			if (Camera_Script.cameraState == 10)
+			// Resumes the active character's animation only while zoomed in.
+			if (Camera_Script.cameraState == (int) Camera_Script.states.ZOOM_IN)
 			{
 				if (currentCharacter == boyTransform)
 				{

@@ -127,9 +127,9 @@ public class Input_Script : MonoBehaviour {
 		refreshButtonVisualGroup.localScale = Vector3.Lerp(refreshButtonVisualGroup.localScale, new Vector3(1.0f,1.0f,1.0f), Time.deltaTime * 4.0f);
 		
 		
-		// Touches are only read in camera states 10 and 30; in any other state the flags keep
-		// their last values, while the button scales above still ease back.
-		if (Camera_Script.cameraState != 10 && Camera_Script.cameraState != 30) {
+		// Touches are only read zoomed in or zoomed out; while zooming the flags keep
+		// their last values, and the button scales above still ease back.
+		if (Camera_Script.cameraState != (int) Camera_Script.states.ZOOM_IN && Camera_Script.cameraState != (int) Camera_Script.states.ZOOM_OUT) {
 			return;
 		}
 		

@@ -115,8 +115,8 @@ public class JigsawImage_Script : MonoBehaviour {
 		if (imageState == 10) {
 			
 			// Collection is checked against the mouse button, and it fires only while the camera
-			// is in state 10.
-			if (Camera_Script.cameraState == 10 && Input.GetMouseButtonDown(0) && !collectionDisabled) {
+			// is zoomed in.
+			if (Camera_Script.cameraState == (int) Camera_Script.states.ZOOM_IN && Input.GetMouseButtonDown(0) && !collectionDisabled) {
 				RaycastHit hit;
 				Ray ray = mainCamera.ScreenPointToRay(Input.mousePosition);
 				

@@ -51,8 +51,8 @@ public class Pressure_Plate_Script : MonoBehaviour {
   }
 
   void OnTriggerEnter(Collider other){
-    // Triggers are ignored unless the camera is in loadNextLevel_1.
-    if(Camera_Script.cameraState != cameraStates.loadNextLevel_1) return;
+    // Triggers are ignored unless the camera is zoomed in, the playing state.
+    if(Camera_Script.cameraState != (int) Camera_Script.states.ZOOM_IN) return;
 
     if(!buttonPushed){
       // Objects whose names contain "Crate" are not counted in numButtonsPressed. Only other
@@ -67,7 +67,7 @@ public class Pressure_Plate_Script : MonoBehaviour {
   }
 
   void OnTriggerStay(Collider other){
-    if(Camera_Script.cameraState != cameraStates.loadNextLevel_1) return;
+    if(Camera_Script.cameraState != (int) Camera_Script.states.ZOOM_IN) return;
 
     // Stay also pushes the plate, which catches an object already overlapping when triggers become
     // active. buttonPushed stops a second count.
@@ -81,7 +81,7 @@ public class Pressure_Plate_Script : MonoBehaviour {
   }
 
   void OnTriggerExit(Collider other){
-    if(Camera_Script.cameraState != cameraStates.loadNextLevel_1) return;
+    if(Camera_Script.cameraState != (int) Camera_Script.states.ZOOM_IN) return;
 
     // Any single exit releases the plate, even if another object is still on it. Stay will push it
     // again on the next physics step.
