@@ -101,33 +101,33 @@ public class ZoneSelectScreen_Script : MonoBehaviour
 	
 	private void Start()
 	{
-		int num = 0;
+		int i = 0;
 		// Screen.dpi is 0 when the platform cannot determine it.
 		if (Screen.dpi != 0f)
 		{
-			this.dpi = Screen.dpi;
+			dpi = Screen.dpi;
 		}
-		UnityEngine.Debug.Log("DPI : " + this.dpi);
-		this.activeButton = null;
-		this.SetButtonsAccordingToAspectRatio();
-		this.ResetScrollingGroupPosition();
+		Debug.Log("DPI : " + dpi);
+		activeButton = null;
+		SetButtonsAccordingToAspectRatio();
+		ResetScrollingGroupPosition();
 		// The four blocks must be filled in the same order that ButtonDance indexes them.
-		this.allButtonVTlist = new Transform[this.buttonTlist.Length + this.zoneButtonsTList.Length + this.buyButtonsTList.Length + this.previewButtonsTList.Length];
-		for (num = 0; num < this.buttonTlist.Length; num++)
+		allButtonVTlist = new Transform[buttonTlist.Length + zoneButtonsTList.Length + buyButtonsTList.Length + previewButtonsTList.Length];
+		for (i = 0; i < buttonTlist.Length; i++)
 		{
-			this.allButtonVTlist[num] = this.buttonTlist[num].parent.Find("Visual_Group");
+			allButtonVTlist[i] = buttonTlist[i].parent.Find("Visual_Group");
 		}
-		for (num = this.buttonTlist.Length; num < this.buttonTlist.Length + this.zoneButtonsTList.Length; num++)
+		for (i = buttonTlist.Length; i < buttonTlist.Length + zoneButtonsTList.Length; i++)
 		{
-			this.allButtonVTlist[num] = this.zoneButtonsTList[num - this.buttonTlist.Length].parent.Find("Visual_Group");
+			allButtonVTlist[i] = zoneButtonsTList[i - buttonTlist.Length].parent.Find("Visual_Group");
 		}
-		for (num = this.buttonTlist.Length + this.zoneButtonsTList.Length; num < this.buttonTlist.Length + this.zoneButtonsTList.Length + this.buyButtonsTList.Length; num++)
+		for (i = buttonTlist.Length + zoneButtonsTList.Length; i < buttonTlist.Length + zoneButtonsTList.Length + buyButtonsTList.Length; i++)
 		{
-			this.allButtonVTlist[num] = this.buyButtonsTList[num - this.buttonTlist.Length - this.zoneButtonsTList.Length].parent.Find("Visual_Group");
+			allButtonVTlist[i] = buyButtonsTList[i - buttonTlist.Length - zoneButtonsTList.Length].parent.Find("Visual_Group");
 		}
-		for (num = this.buttonTlist.Length + this.zoneButtonsTList.Length + this.buyButtonsTList.Length; num < this.buttonTlist.Length + this.zoneButtonsTList.Length + this.buyButtonsTList.Length + this.previewButtonsTList.Length; num++)
+		for (i = buttonTlist.Length + zoneButtonsTList.Length + buyButtonsTList.Length; i < buttonTlist.Length + zoneButtonsTList.Length + buyButtonsTList.Length + previewButtonsTList.Length; i++)
 		{
-			this.allButtonVTlist[num] = this.previewButtonsTList[num - this.buttonTlist.Length - this.zoneButtonsTList.Length - this.buyButtonsTList.Length].parent.Find("Visual_Group");
+			allButtonVTlist[i] = previewButtonsTList[i - buttonTlist.Length - zoneButtonsTList.Length - buyButtonsTList.Length].parent.Find("Visual_Group");
 		}
 	}
 	
@@ -135,34 +135,34 @@ public class ZoneSelectScreen_Script : MonoBehaviour
 	{
 		// Checked before the disableAllClicks early return, because PlayVideo sets that flag.
 		// Without this, the skip input would never be seen.
-		if (this.videoPlaying && (Input.GetKeyDown(KeyCode.Escape) || Input.GetMouseButtonDown(0)))
+		if (videoPlaying && (Input.GetKeyDown(KeyCode.Escape) || Input.GetMouseButtonDown(0)))
 		{
 			CombinedVideoPlayer_Script.instance.skipVideo();
-			this.videoPlaying = false;
+			videoPlaying = false;
 		}
 		if (MenuSelect_Script.disableAllClicks)
 		{
 			return;
 		}
-		this.getButtonClicks();
-		this.ButtonDance();
-		this.Zones_Scroll();
+		getButtonClicks();
+		ButtonDance();
+		Zones_Scroll();
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
-			UnityEngine.Debug.Log("Back");
+			Debug.Log("Back");
 			// Converts the snapped scroll target back to a 1-based zone. For example, -43 / 21.5 =
 			// -2, negated gives 2, plus 1 gives zone 3.
-			ZoneSelectScreen_Script.zoneToStart = (int)(-this.wantedTransformPosition / this.scrollIncrementValue) + 1;
-			ZoneSelectScreen_Script.zoneToDisplay = ZoneSelectScreen_Script.zoneToStart;
-			this.menuSelectScript_H.changeScreen(Screens.mainScreen);
+			zoneToStart = (int)(-wantedTransformPosition / scrollIncrementValue) + 1;
+			zoneToDisplay = zoneToStart;
+			menuSelectScript_H.changeScreen(Screens.mainScreen);
 		}
 	}
 	
 	private void getButtonClicks()
 	{
-		int num = 0;
+		int i = 0;
 		// Suppresses button presses during a swipe and on the release frames that follow it.
-		if (this.dragStarted > 0)
+		if (dragStarted > 0)
 		{
 			return;
 		}
@@ -170,83 +170,83 @@ public class ZoneSelectScreen_Script : MonoBehaviour
 		{
 			// Every hit loop below runs in full, so a later list overrides an earlier one if more
 			// than one matches.
-			this.activeButton = null;
-			for (num = 0; num < this.buttonTlist.Length; num++)
+			activeButton = null;
+			for (i = 0; i < buttonTlist.Length; i++)
 			{
-				if (this.buttonClicked(this.buttonTlist[num]))
+				if (buttonClicked(buttonTlist[i]))
 				{
-					this.activeButton = new ActiveButton(this.buttonTlist[num], this.buttonTlist[num].parent.localScale, 1, num);
+					activeButton = new ActiveButton(buttonTlist[i], buttonTlist[i].parent.localScale, 1, i);
 				}
 			}
-			for (num = 0; num < this.zoneButtonsTList.Length; num++)
+			for (i = 0; i < zoneButtonsTList.Length; i++)
 			{
 				// Locked zones (indices 1 to 3 when their first level is locked) cannot become
 				// active, so they show no press feedback.
-				if ((num != 1 || GameControler_Script.levelsZone2[0].unlockedFlag) && (num != 2 || GameControler_Script.levelsZone3[0].unlockedFlag) && (num != 3 || GameControler_Script.levelsZoneHard1[0].unlockedFlag))
+				if ((i != 1 || GameControler_Script.levelsZone2[0].unlockedFlag) && (i != 2 || GameControler_Script.levelsZone3[0].unlockedFlag) && (i != 3 || GameControler_Script.levelsZoneHard1[0].unlockedFlag))
 				{
-					if (this.buttonClicked(this.zoneButtonsTList[num]))
+					if (buttonClicked(zoneButtonsTList[i]))
 					{
-						this.activeButton = new ActiveButton(this.zoneButtonsTList[num], this.zoneButtonsTList[num].parent.localScale, 2, num);
+						activeButton = new ActiveButton(zoneButtonsTList[i], zoneButtonsTList[i].parent.localScale, 2, i);
 					}
 				}
 			}
-			for (num = 0; num < this.buyButtonsTList.Length; num++)
+			for (i = 0; i < buyButtonsTList.Length; i++)
 			{
-				if (this.buttonClicked(this.buyButtonsTList[num]))
+				if (buttonClicked(buyButtonsTList[i]))
 				{
-					this.activeButton = new ActiveButton(this.buyButtonsTList[num], this.buyButtonsTList[num].parent.localScale, 3, num);
+					activeButton = new ActiveButton(buyButtonsTList[i], buyButtonsTList[i].parent.localScale, 3, i);
 				}
 			}
-			for (num = 0; num < this.previewButtonsTList.Length; num++)
+			for (i = 0; i < previewButtonsTList.Length; i++)
 			{
-				if (this.buttonClicked(this.previewButtonsTList[num]))
+				if (buttonClicked(previewButtonsTList[i]))
 				{
-					this.activeButton = new ActiveButton(this.previewButtonsTList[num], this.previewButtonsTList[num].parent.localScale, 4, num);
+					activeButton = new ActiveButton(previewButtonsTList[i], previewButtonsTList[i].parent.localScale, 4, i);
 				}
 			}
 		}
-		if (this.activeButton != null)
+		if (activeButton != null)
 		{
-			if (this.buttonClicked(this.activeButton.buttonT))
+			if (buttonClicked(activeButton.buttonT))
 			{
 				// Zone buttons are deliberately not grown while pressed. Their motion comes from
 				// ButtonDance instead.
-				if (this.activeButton.buttonType != 2)
+				if (activeButton.buttonType != 2)
 				{
-					this.activeButton.growScale(0f);
+					activeButton.growScale(0f);
 				}
 			}
 			else
 			{
-				this.activeButton.resetScale();
+				activeButton.resetScale();
 			}
 		}
 		// An action fires only if the release lands on the same button that was pressed. Sliding
 		// off the button cancels it.
-		if (Input.GetMouseButtonUp(0) && this.activeButton != null)
+		if (Input.GetMouseButtonUp(0) && activeButton != null)
 		{
-			if (this.buttonClicked(this.activeButton.buttonT))
+			if (buttonClicked(activeButton.buttonT))
 			{
 				GameControler_Script.instance.PlayTapSound();
-				if (this.activeButton.buttonType == 1)
+				if (activeButton.buttonType == 1)
 				{
-					this.doButtonAction(this.activeButton.buttonIndex);
+					doButtonAction(activeButton.buttonIndex);
 				}
-				else if (this.activeButton.buttonType == 2)
+				else if (activeButton.buttonType == 2)
 				{
-					this.doZoneButtonAction(this.activeButton.buttonIndex);
+					doZoneButtonAction(activeButton.buttonIndex);
 				}
-				else if (this.activeButton.buttonType == 3)
+				else if (activeButton.buttonType == 3)
 				{
-					this.doBuyButtonAction(this.activeButton.buttonIndex);
+					doBuyButtonAction(activeButton.buttonIndex);
 				}
-				else if (this.activeButton.buttonType == 4)
+				else if (activeButton.buttonType == 4)
 				{
-					this.doPreviewButtonAction(this.activeButton.buttonIndex);
+					doPreviewButtonAction(activeButton.buttonIndex);
 				}
 			}
-			this.activeButton.resetScale();
-			this.activeButton = null;
+			activeButton.resetScale();
+			activeButton = null;
 		}
 	}
 	
@@ -257,7 +257,7 @@ public class ZoneSelectScreen_Script : MonoBehaviour
 	private bool buttonClicked(Transform b)
 	{
 		RaycastHit raycastHit;
-		if (Physics.Raycast(this.cam.ScreenPointToRay(Input.mousePosition), out raycastHit))
+		if (Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out raycastHit))
 		{
 			if (raycastHit.transform.name == b.name)
 			{
@@ -272,18 +272,18 @@ public class ZoneSelectScreen_Script : MonoBehaviour
 	{
 		if (index == 0)
 		{
-			UnityEngine.Debug.Log("Back");
+			Debug.Log("Back");
 			// Same zone derivation as the Escape handler in Update, so returning to this screen
 			// reopens the current page.
-			ZoneSelectScreen_Script.zoneToStart = (int)(-this.wantedTransformPosition / this.scrollIncrementValue) + 1;
-			ZoneSelectScreen_Script.zoneToDisplay = ZoneSelectScreen_Script.zoneToStart;
-			this.menuSelectScript_H.changeScreen(Screens.mainScreen);
+			zoneToStart = (int)(-wantedTransformPosition / scrollIncrementValue) + 1;
+			zoneToDisplay = zoneToStart;
+			menuSelectScript_H.changeScreen(Screens.mainScreen);
 		}
 		else if (index == 1)
 		{
-			UnityEngine.Debug.Log("Shop from Zone Select");
+			Debug.Log("Shop from Zone Select");
 			AnalyticsManager.logEvent("Shop from Zone Select");
-			UnityEngine.Object.Instantiate(this.menuSelectScript_H.shopPrefab);
+			Instantiate(menuSelectScript_H.shopPrefab);
 			// Clicks stay disabled while the shop is open. This script never clears the flag
 			// itself.
 			MenuSelect_Script.disableAllClicks = true;
@@ -294,48 +294,48 @@ public class ZoneSelectScreen_Script : MonoBehaviour
 	{
 		if (index == 0)
 		{
-			UnityEngine.Debug.Log("Zone 1 Opened");
+			Debug.Log("Zone 1 Opened");
 			AnalyticsManager.logEvent("Zone 1 Opened");
-			this.menuSelectScript_H.changeScreen(Screens.levelSelectScreen);
+			menuSelectScript_H.changeScreen(Screens.levelSelectScreen);
 			// The screen switch comes first; changeZone is then called on the sibling
 			// LevelSelectScreen.
-			base.transform.parent.Find("LevelSelectScreen").GetComponent<LevelSelectScreen_Script>().changeZone(1);
-			ZoneSelectScreen_Script.zoneToDisplay = 1;
-			ZoneSelectScreen_Script.zoneToStart = 1;
+			transform.parent.Find("LevelSelectScreen").GetComponent<LevelSelectScreen_Script>().changeZone(1);
+			zoneToDisplay = 1;
+			zoneToStart = 1;
 		}
 		else if (index == 1)
 		{
 			// Checked again here, even though getButtonClicks already filters locked zones.
 			if (GameControler_Script.levelsZone2[0].unlockedFlag)
 			{
-				UnityEngine.Debug.Log("Zone 2 Opened");
+				Debug.Log("Zone 2 Opened");
 				AnalyticsManager.logEvent("Zone 2 Opened");
-				this.menuSelectScript_H.changeScreen(Screens.levelSelectScreen);
-				base.transform.parent.Find("LevelSelectScreen").GetComponent<LevelSelectScreen_Script>().changeZone(2);
-				ZoneSelectScreen_Script.zoneToDisplay = 2;
-				ZoneSelectScreen_Script.zoneToStart = 2;
+				menuSelectScript_H.changeScreen(Screens.levelSelectScreen);
+				transform.parent.Find("LevelSelectScreen").GetComponent<LevelSelectScreen_Script>().changeZone(2);
+				zoneToDisplay = 2;
+				zoneToStart = 2;
 			}
 		}
 		else if (index == 2)
 		{
 			if (GameControler_Script.levelsZone3[0].unlockedFlag)
 			{
-				UnityEngine.Debug.Log("Zone 3 Opened");
+				Debug.Log("Zone 3 Opened");
 				AnalyticsManager.logEvent("Zone 3 Opened");
-				this.menuSelectScript_H.changeScreen(Screens.levelSelectScreen);
-				base.transform.parent.Find("LevelSelectScreen").GetComponent<LevelSelectScreen_Script>().changeZone(3);
-				ZoneSelectScreen_Script.zoneToDisplay = 3;
-				ZoneSelectScreen_Script.zoneToStart = 3;
+				menuSelectScript_H.changeScreen(Screens.levelSelectScreen);
+				transform.parent.Find("LevelSelectScreen").GetComponent<LevelSelectScreen_Script>().changeZone(3);
+				zoneToDisplay = 3;
+				zoneToStart = 3;
 			}
 		}
 		else if (index == 3 && GameControler_Script.levelsZoneHard1[0].unlockedFlag)
 		{
-			UnityEngine.Debug.Log("Zone Hard 1 Opened");
+			Debug.Log("Zone Hard 1 Opened");
 			AnalyticsManager.logEvent("Zone Hard 1 Opened");
-			this.menuSelectScript_H.changeScreen(Screens.levelSelectScreen);
-			base.transform.parent.Find("LevelSelectScreen").GetComponent<LevelSelectScreen_Script>().changeZone(4);
-			ZoneSelectScreen_Script.zoneToDisplay = 4;
-			ZoneSelectScreen_Script.zoneToStart = 4;
+			menuSelectScript_H.changeScreen(Screens.levelSelectScreen);
+			transform.parent.Find("LevelSelectScreen").GetComponent<LevelSelectScreen_Script>().changeZone(4);
+			zoneToDisplay = 4;
+			zoneToStart = 4;
 		}
 	}
 	
@@ -343,26 +343,26 @@ public class ZoneSelectScreen_Script : MonoBehaviour
 	{
 		// The shop opens for any index. Only indices 0 to 2 preselect a purchase, and index n maps
 		// to zone n+2.
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.menuSelectScript_H.shopPrefab);
+		GameObject shop = (GameObject)Instantiate(menuSelectScript_H.shopPrefab);
 		MenuSelect_Script.disableAllClicks = true;
 		if (index == 0)
 		{
-			UnityEngine.Debug.Log("Shop from Zone 2");
+			Debug.Log("Shop from Zone 2");
 			AnalyticsManager.logEvent("Shop from Zone 2");
 			// Zone number of the purchase to preselect in the shop: 2, 3 or 4 for the hard zone.
-			gameObject.GetComponent<Shop_Script>().automaticPurchase = 2;
+			shop.GetComponent<Shop_Script>().automaticPurchase = 2;
 		}
 		else if (index == 1)
 		{
-			UnityEngine.Debug.Log("Shop from Zone 3");
+			Debug.Log("Shop from Zone 3");
 			AnalyticsManager.logEvent("Shop from Zone 3");
-			gameObject.GetComponent<Shop_Script>().automaticPurchase = 3;
+			shop.GetComponent<Shop_Script>().automaticPurchase = 3;
 		}
 		else if (index == 2)
 		{
-			UnityEngine.Debug.Log("Shop from Zone Hard 1");
+			Debug.Log("Shop from Zone Hard 1");
 			AnalyticsManager.logEvent("Shop from Zone Hard 1");
-			gameObject.GetComponent<Shop_Script>().automaticPurchase = 4;
+			shop.GetComponent<Shop_Script>().automaticPurchase = 4;
 		}
 	}
 	
@@ -373,32 +373,32 @@ public class ZoneSelectScreen_Script : MonoBehaviour
 	{
 		if (index == 0)
 		{
-			UnityEngine.Debug.Log("Preview Video Zone 2");
+			Debug.Log("Preview Video Zone 2");
 			AnalyticsManager.logEvent("Preview Video Zone 2");
-			this.PlayVideo(2);
+			PlayVideo(2);
 		}
 		else if (index == 1)
 		{
-			UnityEngine.Debug.Log("Preview Video Zone 3");
+			Debug.Log("Preview Video Zone 3");
 			AnalyticsManager.logEvent("Preview Video Zone 3");
-			this.PlayVideo(3);
+			PlayVideo(3);
 		}
 		else if (index == 2)
 		{
-			UnityEngine.Debug.Log("Preview Video Zone Hard 1");
+			Debug.Log("Preview Video Zone Hard 1");
 			AnalyticsManager.logEvent("Preview Video Zone Hard 1");
-			this.PlayVideo(4);
+			PlayVideo(4);
 		}
 	}
 	
 	private void SetButtonsAccordingToAspectRatio()
 	{
-		Transform transform = base.transform.Find("ZoneSelectBack").transform;
+		Transform tempTransform = transform.Find("ZoneSelectBack").transform;
 		// aspectFactor pushes the back button and shop button 10 units per unit of factor, in
 		// opposite directions.
-		transform.localPosition = new Vector3(transform.localPosition.x + MenuSelect_Script.aspectFactor * 10f, transform.localPosition.y, transform.localPosition.z);
-		transform = base.transform.Find("ZoneSelectShop").transform;
-		transform.localPosition = new Vector3(transform.localPosition.x - MenuSelect_Script.aspectFactor * 10f, transform.localPosition.y, transform.localPosition.z);
+		tempTransform.localPosition = new Vector3(tempTransform.localPosition.x + MenuSelect_Script.aspectFactor * 10f, tempTransform.localPosition.y, tempTransform.localPosition.z);
+		tempTransform = transform.Find("ZoneSelectShop").transform;
+		tempTransform.localPosition = new Vector3(tempTransform.localPosition.x - MenuSelect_Script.aspectFactor * 10f, tempTransform.localPosition.y, tempTransform.localPosition.z);
 	}
 	
 	/// <summary>
@@ -409,99 +409,99 @@ public class ZoneSelectScreen_Script : MonoBehaviour
 	{
 		// After a reset that needs to glide, drag input is ignored for 1 second while the group
 		// lerps to zoneToDisplay. After that, zoneToStart is set to match.
-		if (this.waitForLerp >= 0f)
+		if (waitForLerp >= 0f)
 		{
-			this.waitForLerp += Time.deltaTime;
-			if (this.waitForLerp > 1f)
+			waitForLerp += Time.deltaTime;
+			if (waitForLerp > 1f)
 			{
-				this.waitForLerp = -1000f;
-				ZoneSelectScreen_Script.zoneToStart = ZoneSelectScreen_Script.zoneToDisplay;
+				waitForLerp = -1000f;
+				zoneToStart = zoneToDisplay;
 			}
 		}
 		else
 		{
-			float num = 0f;
-			int num2 = 0;
-			float num3 = 0.5f;
+			float mousePositionX = 0f;
+			int i = 0;
+			float dotScale = 0.5f;
 			if (Input.GetMouseButton(0))
 			{
-				if (this.scrollFlag == 0)
+				if (scrollFlag == 0)
 				{
-					this.scrollFlag = 1;
+					scrollFlag = 1;
 				}
-				if (this.scrollFlag == 1)
+				if (scrollFlag == 1)
 				{
-					this.scrollFlag = 2;
-					this.startingMousePosition = Input.mousePosition.x;
-					this.startingTransformPosition = this.zonesGroupTransform.localPosition.x;
+					scrollFlag = 2;
+					startingMousePosition = Input.mousePosition.x;
+					startingTransformPosition = zonesGroupTransform.localPosition.x;
 				}
-				else if (this.scrollFlag == 2)
+				else if (scrollFlag == 2)
 				{
-					num = Input.mousePosition.x;
+					mousePositionX = Input.mousePosition.x;
 					// Drag threshold in the same units as the position. 20/Screen.height maps
 					// pixels to local units, so on a 1000px-tall screen the drag starts after
 					// 30px.
-					if (this.dragStarted == 0 && Mathf.Abs((this.startingMousePosition - num) * 20f / (float)Screen.height) > 0.6f)
+					if (dragStarted == 0 && Mathf.Abs((startingMousePosition - mousePositionX) * 20f / Screen.height) > 0.6f)
 					{
-						this.dragStarted = 1;
-						if (this.activeButton != null)
+						dragStarted = 1;
+						if (activeButton != null)
 						{
-							this.activeButton.resetScale();
-							this.activeButton = null;
+							activeButton.resetScale();
+							activeButton = null;
 						}
 					}
 					// Dragging left (the mouse x decreasing) moves the group left, toward higher
 					// zones.
-					this.wantedTransformPosition = this.startingTransformPosition - (this.startingMousePosition - num) * 20f / (float)Screen.height;
-					this.zonesGroupTransformLocalPositionX = Mathf.Lerp(this.zonesGroupTransformLocalPositionX, this.wantedTransformPosition, Time.deltaTime * 25f);
-					this.zonesGroupTransform.localPosition = new Vector3(this.zonesGroupTransformLocalPositionX, this.zonesGroupTransform.localPosition.y, this.zonesGroupTransform.localPosition.z);
-					this.selectorGroupTransform.localPosition = new Vector3(Mathf.Clamp(-this.zonesGroupTransformLocalPositionX / this.scrollIncrementValue * this.selectorIncrementValue, 0f, this.selectorIncrementValue * (float)(this.numSlides - 1)), 0f, 0f);
-					for (num2 = 0; num2 < this.numSlides; num2++)
+					wantedTransformPosition = startingTransformPosition - (startingMousePosition - mousePositionX) * 20f / Screen.height;
+					zonesGroupTransformLocalPositionX = Mathf.Lerp(zonesGroupTransformLocalPositionX, wantedTransformPosition, Time.deltaTime * 25f);
+					zonesGroupTransform.localPosition = new Vector3(zonesGroupTransformLocalPositionX, zonesGroupTransform.localPosition.y, zonesGroupTransform.localPosition.z);
+					selectorGroupTransform.localPosition = new Vector3(Mathf.Clamp(-zonesGroupTransformLocalPositionX / scrollIncrementValue * selectorIncrementValue, 0f, selectorIncrementValue * (numSlides - 1)), 0f, 0f);
+					for (i = 0; i < numSlides; i++)
 					{
 						// Scales each dot from 0.5 up to 1.0. A dot is largest when the selector
 						// sits exactly on its page (sin of pi*0.5 gives 1) and smallest half a
 						// page or more away.
-						num3 = Mathf.Sin(Mathf.PI * Mathf.Clamp(this.selectorGroupTransform.localPosition.x / this.selectorIncrementValue - (float)num2 + 0.5f, 0f, 1f)) * 0.5f + 0.5f;
-						base.transform.Find("ZoneSelectSelectorGroup/Dots_Group/dot" + (num2 + 1)).localScale = new Vector3(num3, num3, num3);
+						dotScale = Mathf.Sin(Mathf.PI * Mathf.Clamp(selectorGroupTransform.localPosition.x / selectorIncrementValue - i + 0.5f, 0f, 1f)) * 0.5f + 0.5f;
+						transform.Find("ZoneSelectSelectorGroup/Dots_Group/dot" + (i + 1)).localScale = new Vector3(dotScale, dotScale, dotScale);
 					}
 					// Per-frame change in the target. The target is then extrapolated by 10
 					// frames, so a flick can carry past the finger position.
-					this.scrollCurrentVelocity = this.wantedTransformPosition - this.prevWantedTransformPosition;
-					this.prevWantedTransformPosition = this.wantedTransformPosition;
-					this.wantedTransformPosition += this.scrollCurrentVelocity * 10f;
-					this.wantedTransformPosition = Mathf.Clamp(this.wantedTransformPosition, -this.scrollIncrementValue * (float)(this.numSlides - 1), 0f);
+					scrollCurrentVelocity = wantedTransformPosition - prevWantedTransformPosition;
+					prevWantedTransformPosition = wantedTransformPosition;
+					wantedTransformPosition += scrollCurrentVelocity * 10f;
+					wantedTransformPosition = Mathf.Clamp(wantedTransformPosition, -scrollIncrementValue * (numSlides - 1), 0f);
 					// Snaps the target to the nearest page, so only whole zones are reached. For
 					// example, -30 / 21.5 = -1.40, which rounds to -1, giving -21.5.
-					this.wantedTransformPosition = (float)Mathf.RoundToInt(this.wantedTransformPosition / this.scrollIncrementValue) * this.scrollIncrementValue;
+					wantedTransformPosition = Mathf.RoundToInt(wantedTransformPosition / scrollIncrementValue) * scrollIncrementValue;
 				}
 			}
 			else
 			{
-				this.scrollFlag = 0;
+				scrollFlag = 0;
 				// Clamped so the target stays within page 1 to page numSlides.
-				this.wantedTransformPosition = Mathf.Clamp(this.wantedTransformPosition, -this.scrollIncrementValue * (float)(this.numSlides - 1), 0f);
-				this.zonesGroupTransformLocalPositionX = Mathf.Lerp(this.zonesGroupTransformLocalPositionX, this.wantedTransformPosition, Time.deltaTime * 6f);
-				this.zonesGroupTransform.localPosition = new Vector3(this.zonesGroupTransformLocalPositionX, this.zonesGroupTransform.localPosition.y, this.zonesGroupTransform.localPosition.z);
-				this.selectorGroupTransform.localPosition = new Vector3(Mathf.Clamp(-this.zonesGroupTransformLocalPositionX / this.scrollIncrementValue * this.selectorIncrementValue, 0f, this.selectorIncrementValue * (float)(this.numSlides - 1)), 0f, 0f);
-				for (num2 = 0; num2 < this.numSlides; num2++)
+				wantedTransformPosition = Mathf.Clamp(wantedTransformPosition, -scrollIncrementValue * (numSlides - 1), 0f);
+				zonesGroupTransformLocalPositionX = Mathf.Lerp(zonesGroupTransformLocalPositionX, wantedTransformPosition, Time.deltaTime * 6f);
+				zonesGroupTransform.localPosition = new Vector3(zonesGroupTransformLocalPositionX, zonesGroupTransform.localPosition.y, zonesGroupTransform.localPosition.z);
+				selectorGroupTransform.localPosition = new Vector3(Mathf.Clamp(-zonesGroupTransformLocalPositionX / scrollIncrementValue * selectorIncrementValue, 0f, selectorIncrementValue * (numSlides - 1)), 0f, 0f);
+				for (i = 0; i < numSlides; i++)
 				{
-					num3 = Mathf.Sin(Mathf.PI * Mathf.Clamp(this.selectorGroupTransform.localPosition.x / this.selectorIncrementValue - (float)num2 + 0.5f, 0f, 1f)) * 0.5f + 0.5f;
-					base.transform.Find("ZoneSelectSelectorGroup/Dots_Group/dot" + (num2 + 1)).localScale = new Vector3(num3, num3, num3);
+					dotScale = Mathf.Sin(Mathf.PI * Mathf.Clamp(selectorGroupTransform.localPosition.x / selectorIncrementValue - i + 0.5f, 0f, 1f)) * 0.5f + 0.5f;
+					transform.Find("ZoneSelectSelectorGroup/Dots_Group/dot" + (i + 1)).localScale = new Vector3(dotScale, dotScale, dotScale);
 				}
 				// On release after a drag, one extra frame passes before clicks are allowed again.
 				// This stops the release frame from registering as a click.
-				if (this.dragStarted == 1)
+				if (dragStarted == 1)
 				{
-					this.dragStarted = 2;
+					dragStarted = 2;
 				}
-				else if (this.dragStarted == 2)
+				else if (dragStarted == 2)
 				{
-					if (this.activeButton != null)
+					if (activeButton != null)
 					{
-						this.activeButton.resetScale();
-						this.activeButton = null;
+						activeButton.resetScale();
+						activeButton = null;
 					}
-					this.dragStarted = 0;
+					dragStarted = 0;
 				}
 			}
 		}
@@ -513,30 +513,30 @@ public class ZoneSelectScreen_Script : MonoBehaviour
 	/// </summary>
 	public void ResetScrollingGroupPosition()
 	{
-		int num = 0;
-		float num2 = 0.5f;
-		this.selectorGroupTransform = base.transform.Find("ZoneSelectSelectorGroup/Selector_Group");
-		this.zonesGroupTransform = base.transform.Find("ZoneSelectZonesGroup/Visual_Group");
-		this.scrollFlag = 1;
+		int i = 0;
+		float dotScale = 0.5f;
+		selectorGroupTransform = transform.Find("ZoneSelectSelectorGroup/Selector_Group");
+		zonesGroupTransform = transform.Find("ZoneSelectZonesGroup/Visual_Group");
+		scrollFlag = 1;
 		// Page position for zoneToStart. For example, zone 3 gives 2 * -21.5 = -43.
-		this.zonesGroupTransformLocalPositionX = (float)(ZoneSelectScreen_Script.zoneToStart - 1) * -this.scrollIncrementValue;
-		this.zonesGroupTransform.localPosition = new Vector3(this.zonesGroupTransformLocalPositionX, this.zonesGroupTransform.localPosition.y, this.zonesGroupTransform.localPosition.z);
-		this.selectorGroupTransform.localPosition = new Vector3(Mathf.Clamp(-this.zonesGroupTransformLocalPositionX / this.scrollIncrementValue * this.selectorIncrementValue, 0f, this.selectorIncrementValue * (float)(this.numSlides - 1)), 0f, 0f);
-		for (num = 0; num < this.numSlides; num++)
+		zonesGroupTransformLocalPositionX = (zoneToStart - 1) * -scrollIncrementValue;
+		zonesGroupTransform.localPosition = new Vector3(zonesGroupTransformLocalPositionX, zonesGroupTransform.localPosition.y, zonesGroupTransform.localPosition.z);
+		selectorGroupTransform.localPosition = new Vector3(Mathf.Clamp(-zonesGroupTransformLocalPositionX / scrollIncrementValue * selectorIncrementValue, 0f, selectorIncrementValue * (numSlides - 1)), 0f, 0f);
+		for (i = 0; i < numSlides; i++)
 		{
-			num2 = Mathf.Sin(Mathf.PI * Mathf.Clamp(this.selectorGroupTransform.localPosition.x / this.selectorIncrementValue - (float)num + 0.5f, 0f, 1f)) * 0.5f + 0.5f;
-			base.transform.Find("ZoneSelectSelectorGroup/Dots_Group/dot" + (num + 1)).localScale = new Vector3(num2, num2, num2);
+			dotScale = Mathf.Sin(Mathf.PI * Mathf.Clamp(selectorGroupTransform.localPosition.x / selectorIncrementValue - i + 0.5f, 0f, 1f)) * 0.5f + 0.5f;
+			transform.Find("ZoneSelectSelectorGroup/Dots_Group/dot" + (i + 1)).localScale = new Vector3(dotScale, dotScale, dotScale);
 		}
-		this.wantedTransformPosition = (float)(ZoneSelectScreen_Script.zoneToDisplay - 1) * -this.scrollIncrementValue;
-		if (ZoneSelectScreen_Script.zoneToStart != ZoneSelectScreen_Script.zoneToDisplay)
+		wantedTransformPosition = (zoneToDisplay - 1) * -scrollIncrementValue;
+		if (zoneToStart != zoneToDisplay)
 		{
-			this.waitForLerp = 0f;
+			waitForLerp = 0f;
 		}
 		else
 		{
-			this.waitForLerp = -1000f;
+			waitForLerp = -1000f;
 		}
-		this.ResetLocks();
+		ResetLocks();
 	}
 	
 	/// <summary>
@@ -547,122 +547,122 @@ public class ZoneSelectScreen_Script : MonoBehaviour
 	{
 		// The original colours have to be captured before any label is first turned gray.
 		// Otherwise the grayscale colour would be saved as the colour version.
-		if (!this.gotTextColorsFlag)
+		if (!gotTextColorsFlag)
 		{
-			this.GetTextColors();
+			GetTextColors();
 		}
 		if (!GameControler_Script.levelsZone2[0].unlockedFlag)
 		{
-			base.transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone2/Visual_Group/title").GetComponent<UILabel>().color = this.colorsBW[0];
-			base.transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone2/Visual_Group/Visual").renderer.material.SetFloat("_Strength", 0f);
-			base.transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone2/Visual_Group/CollectEnoughStars").localPosition = new Vector3(0f, 0f, -5f);
-			base.transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone2/Stars_Group").localPosition = new Vector3(0f, 1000f, 0f);
+			transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone2/Visual_Group/title").GetComponent<UILabel>().color = colorsBW[0];
+			transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone2/Visual_Group/Visual").renderer.material.SetFloat("_Strength", 0f);
+			transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone2/Visual_Group/CollectEnoughStars").localPosition = new Vector3(0f, 0f, -5f);
+			transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone2/Stars_Group").localPosition = new Vector3(0f, 1000f, 0f);
 		}
 		else
 		{
 			// Looked up with a global GameObject.Find on a partial path, unlike the
-			// base.transform.Find lookups around it.
-			GameObject.Find("ZoneSelectZonesGroup/Visual_Group/Zone2/Visual_Group/title").GetComponent<UILabel>().color = this.colorsColored[0];
-			base.transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone2/Visual_Group/Visual").renderer.material.SetFloat("_Strength", 1f);
-			base.transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone2/Visual_Group/CollectEnoughStars").localPosition = new Vector3(0f, 1000f, -5f);
-			base.transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone2/Stars_Group").localPosition = new Vector3(0f, 0f, 0f);
+			// transform.Find lookups around it.
+			GameObject.Find("ZoneSelectZonesGroup/Visual_Group/Zone2/Visual_Group/title").GetComponent<UILabel>().color = colorsColored[0];
+			transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone2/Visual_Group/Visual").renderer.material.SetFloat("_Strength", 1f);
+			transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone2/Visual_Group/CollectEnoughStars").localPosition = new Vector3(0f, 1000f, -5f);
+			transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone2/Stars_Group").localPosition = new Vector3(0f, 0f, 0f);
 		}
 		if (!GameControler_Script.levelsZone3[0].unlockedFlag)
 		{
-			GameObject.Find("ZoneSelectZonesGroup/Visual_Group/Zone3/Visual_Group/title").GetComponent<UILabel>().color = this.colorsBW[1];
-			base.transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone3/Visual_Group/Visual").renderer.material.SetFloat("_Strength", 0f);
-			base.transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone3/Visual_Group/CollectEnoughStars").localPosition = new Vector3(0f, 0f, -5f);
-			base.transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone3/Stars_Group").localPosition = new Vector3(0f, 1000f, 0f);
+			GameObject.Find("ZoneSelectZonesGroup/Visual_Group/Zone3/Visual_Group/title").GetComponent<UILabel>().color = colorsBW[1];
+			transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone3/Visual_Group/Visual").renderer.material.SetFloat("_Strength", 0f);
+			transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone3/Visual_Group/CollectEnoughStars").localPosition = new Vector3(0f, 0f, -5f);
+			transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone3/Stars_Group").localPosition = new Vector3(0f, 1000f, 0f);
 		}
 		else
 		{
-			GameObject.Find("ZoneSelectZonesGroup/Visual_Group/Zone3/Visual_Group/title").GetComponent<UILabel>().color = this.colorsColored[1];
-			base.transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone3/Visual_Group/Visual").renderer.material.SetFloat("_Strength", 1f);
-			base.transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone3/Visual_Group/CollectEnoughStars").localPosition = new Vector3(0f, 1000f, -5f);
-			base.transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone3/Stars_Group").localPosition = new Vector3(0f, 0f, 0f);
+			GameObject.Find("ZoneSelectZonesGroup/Visual_Group/Zone3/Visual_Group/title").GetComponent<UILabel>().color = colorsColored[1];
+			transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone3/Visual_Group/Visual").renderer.material.SetFloat("_Strength", 1f);
+			transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone3/Visual_Group/CollectEnoughStars").localPosition = new Vector3(0f, 1000f, -5f);
+			transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone3/Stars_Group").localPosition = new Vector3(0f, 0f, 0f);
 		}
 		if (!GameControler_Script.levelsZoneHard1[0].unlockedFlag)
 		{
-			GameObject.Find("ZoneSelectZonesGroup/Visual_Group/ZoneHard/Visual_Group/title").GetComponent<UILabel>().color = this.colorsBW[2];
-			base.transform.Find("ZoneSelectZonesGroup/Visual_Group/ZoneHard/Visual_Group/Visual").renderer.material.SetFloat("_Strength", 0f);
-			base.transform.Find("ZoneSelectZonesGroup/Visual_Group/ZoneHard/Visual_Group/CollectEnoughStars").localPosition = new Vector3(0f, 0f, -5f);
-			base.transform.Find("ZoneSelectZonesGroup/Visual_Group/ZoneHard/Stars_Group").localPosition = new Vector3(0f, 1000f, 0f);
+			GameObject.Find("ZoneSelectZonesGroup/Visual_Group/ZoneHard/Visual_Group/title").GetComponent<UILabel>().color = colorsBW[2];
+			transform.Find("ZoneSelectZonesGroup/Visual_Group/ZoneHard/Visual_Group/Visual").renderer.material.SetFloat("_Strength", 0f);
+			transform.Find("ZoneSelectZonesGroup/Visual_Group/ZoneHard/Visual_Group/CollectEnoughStars").localPosition = new Vector3(0f, 0f, -5f);
+			transform.Find("ZoneSelectZonesGroup/Visual_Group/ZoneHard/Stars_Group").localPosition = new Vector3(0f, 1000f, 0f);
 		}
 		else
 		{
-			GameObject.Find("ZoneSelectZonesGroup/Visual_Group/ZoneHard/Visual_Group/title").GetComponent<UILabel>().color = this.colorsColored[2];
-			base.transform.Find("ZoneSelectZonesGroup/Visual_Group/ZoneHard/Visual_Group/Visual").renderer.material.SetFloat("_Strength", 1f);
-			base.transform.Find("ZoneSelectZonesGroup/Visual_Group/ZoneHard/Visual_Group/CollectEnoughStars").localPosition = new Vector3(0f, 1000f, -5f);
-			base.transform.Find("ZoneSelectZonesGroup/Visual_Group/ZoneHard/Stars_Group").localPosition = new Vector3(0f, 0f, 0f);
+			GameObject.Find("ZoneSelectZonesGroup/Visual_Group/ZoneHard/Visual_Group/title").GetComponent<UILabel>().color = colorsColored[2];
+			transform.Find("ZoneSelectZonesGroup/Visual_Group/ZoneHard/Visual_Group/Visual").renderer.material.SetFloat("_Strength", 1f);
+			transform.Find("ZoneSelectZonesGroup/Visual_Group/ZoneHard/Visual_Group/CollectEnoughStars").localPosition = new Vector3(0f, 1000f, -5f);
+			transform.Find("ZoneSelectZonesGroup/Visual_Group/ZoneHard/Stars_Group").localPosition = new Vector3(0f, 0f, 0f);
 		}
-		this.SetStarsCollected();
+		SetStarsCollected();
 	}
 	
 	private void SetStarsCollected()
 	{
-		int num = 0;
-		int num2 = 0;
+		int i = 0;
+		int totalStars = 0;
 		// Sums the stars over every level in the zone. The "/33" denominator is fixed text and is
 		// not derived from the level count.
-		for (num = 0; num < GameControler_Script.numberOfLevelsZone1; num++)
+		for (i = 0; i < GameControler_Script.numberOfLevelsZone1; i++)
 		{
-			num2 += GameControler_Script.levelsZone1[num].starsCollected;
+			totalStars += GameControler_Script.levelsZone1[i].starsCollected;
 		}
-		base.transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone1/Stars_Group/starsCollected").GetComponent<UILabel>().text = num2 + "/33";
-		num2 = 0;
-		for (num = 0; num < GameControler_Script.numberOfLevelsZone2; num++)
+		transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone1/Stars_Group/starsCollected").GetComponent<UILabel>().text = totalStars + "/33";
+		totalStars = 0;
+		for (i = 0; i < GameControler_Script.numberOfLevelsZone2; i++)
 		{
-			num2 += GameControler_Script.levelsZone2[num].starsCollected;
+			totalStars += GameControler_Script.levelsZone2[i].starsCollected;
 		}
-		base.transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone2/Stars_Group/starsCollected").GetComponent<UILabel>().text = num2 + "/33";
-		num2 = 0;
-		for (num = 0; num < GameControler_Script.numberOfLevelsZone3; num++)
+		transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone2/Stars_Group/starsCollected").GetComponent<UILabel>().text = totalStars + "/33";
+		totalStars = 0;
+		for (i = 0; i < GameControler_Script.numberOfLevelsZone3; i++)
 		{
-			num2 += GameControler_Script.levelsZone3[num].starsCollected;
+			totalStars += GameControler_Script.levelsZone3[i].starsCollected;
 		}
-		base.transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone3/Stars_Group/starsCollected").GetComponent<UILabel>().text = num2 + "/33";
-		num2 = 0;
-		for (num = 0; num < GameControler_Script.numberOfLevelsZoneHard1; num++)
+		transform.Find("ZoneSelectZonesGroup/Visual_Group/Zone3/Stars_Group/starsCollected").GetComponent<UILabel>().text = totalStars + "/33";
+		totalStars = 0;
+		for (i = 0; i < GameControler_Script.numberOfLevelsZoneHard1; i++)
 		{
-			num2 += GameControler_Script.levelsZoneHard1[num].starsCollected;
+			totalStars += GameControler_Script.levelsZoneHard1[i].starsCollected;
 		}
-		base.transform.Find("ZoneSelectZonesGroup/Visual_Group/ZoneHard/Stars_Group/starsCollected").GetComponent<UILabel>().text = num2 + "/33";
+		transform.Find("ZoneSelectZonesGroup/Visual_Group/ZoneHard/Stars_Group/starsCollected").GetComponent<UILabel>().text = totalStars + "/33";
 	}
 	
 	private void ButtonDance()
 	{
-		float num = 0f;
-		float num2 = 0f;
+		float x = 0f;
+		float y = 0f;
 		// Phase offset between buttons, so each one wobbles out of step with the others.
-		float num3 = 1f / ((float)this.allButtonVTlist.Length + 1f);
-		for (int i = 0; i < this.buttonTlist.Length; i++)
+		float perlinOffsetValue = 1f / (allButtonVTlist.Length + 1f);
+		for (int i = 0; i < buttonTlist.Length; i++)
 		{
-			num = (Mathf.PerlinNoise(Time.time * 0.7f + num3 * (float)i, 0f) - 0.5f) * 0.4f;
-			num2 = (Mathf.PerlinNoise(0f, Time.time * 0.7f + num3 * (float)i) - 0.5f) * 0.4f;
-			this.allButtonVTlist[i].localPosition = new Vector3(num * 0.5f, num2 * 0.5f, 0f);
-			this.allButtonVTlist[i].localEulerAngles = new Vector3(0f, 0f, num * 50f);
-			this.allButtonVTlist[i].localScale = new Vector3(num / 2f + 1f, num2 / 2f + 1f, 1f);
+			x = (Mathf.PerlinNoise(Time.time * 0.7f + perlinOffsetValue * i, 0f) - 0.5f) * 0.4f;
+			y = (Mathf.PerlinNoise(0f, Time.time * 0.7f + perlinOffsetValue * i) - 0.5f) * 0.4f;
+			allButtonVTlist[i].localPosition = new Vector3(x * 0.5f, y * 0.5f, 0f);
+			allButtonVTlist[i].localEulerAngles = new Vector3(0f, 0f, x * 50f);
+			allButtonVTlist[i].localScale = new Vector3(x / 2f + 1f, y / 2f + 1f, 1f);
 		}
-		for (int i = this.buttonTlist.Length; i < this.buttonTlist.Length + this.zoneButtonsTList.Length; i++)
+		for (int i = buttonTlist.Length; i < buttonTlist.Length + zoneButtonsTList.Length; i++)
 		{
 			// Locked zone buttons keep their last pose instead of wobbling. Unlocked zone buttons
 			// wobble with a much smaller amplitude than the other buttons.
-			if ((i != this.buttonTlist.Length + 1 || GameControler_Script.levelsZone2[0].unlockedFlag) && (i != this.buttonTlist.Length + 2 || GameControler_Script.levelsZone3[0].unlockedFlag) && (i != this.buttonTlist.Length + 3 || GameControler_Script.levelsZoneHard1[0].unlockedFlag))
+			if ((i != buttonTlist.Length + 1 || GameControler_Script.levelsZone2[0].unlockedFlag) && (i != buttonTlist.Length + 2 || GameControler_Script.levelsZone3[0].unlockedFlag) && (i != buttonTlist.Length + 3 || GameControler_Script.levelsZoneHard1[0].unlockedFlag))
 			{
-				num = (Mathf.PerlinNoise(Time.time * 0.7f + num3 * (float)i, 0f) - 0.5f) * 0.4f;
-				num2 = (Mathf.PerlinNoise(0f, Time.time * 0.7f + num3 * (float)i) - 0.5f) * 0.4f;
-				this.allButtonVTlist[i].localPosition = new Vector3(num * 0.1f, num2 * 0.1f, 0f);
-				this.allButtonVTlist[i].localEulerAngles = new Vector3(0f, 0f, num * 4f);
-				this.allButtonVTlist[i].localScale = new Vector3(num / 10f + 1f, num2 / 10f + 1f, 1f);
+				x = (Mathf.PerlinNoise(Time.time * 0.7f + perlinOffsetValue * i, 0f) - 0.5f) * 0.4f;
+				y = (Mathf.PerlinNoise(0f, Time.time * 0.7f + perlinOffsetValue * i) - 0.5f) * 0.4f;
+				allButtonVTlist[i].localPosition = new Vector3(x * 0.1f, y * 0.1f, 0f);
+				allButtonVTlist[i].localEulerAngles = new Vector3(0f, 0f, x * 4f);
+				allButtonVTlist[i].localScale = new Vector3(x / 10f + 1f, y / 10f + 1f, 1f);
 			}
 		}
-		for (int i = this.buttonTlist.Length + this.zoneButtonsTList.Length; i < this.allButtonVTlist.Length; i++)
+		for (int i = buttonTlist.Length + zoneButtonsTList.Length; i < allButtonVTlist.Length; i++)
 		{
-			num = (Mathf.PerlinNoise(Time.time * 0.7f + num3 * (float)i, 0f) - 0.5f) * 0.4f;
-			num2 = (Mathf.PerlinNoise(0f, Time.time * 0.7f + num3 * (float)i) - 0.5f) * 0.4f;
-			this.allButtonVTlist[i].localPosition = new Vector3(num * 0.5f, num2 * 0.5f, 0f);
-			this.allButtonVTlist[i].localEulerAngles = new Vector3(0f, 0f, num * 50f);
-			this.allButtonVTlist[i].localScale = new Vector3(num / 2f + 1f, num2 / 2f + 1f, 1f);
+			x = (Mathf.PerlinNoise(Time.time * 0.7f + perlinOffsetValue * i, 0f) - 0.5f) * 0.4f;
+			y = (Mathf.PerlinNoise(0f, Time.time * 0.7f + perlinOffsetValue * i) - 0.5f) * 0.4f;
+			allButtonVTlist[i].localPosition = new Vector3(x * 0.5f, y * 0.5f, 0f);
+			allButtonVTlist[i].localEulerAngles = new Vector3(0f, 0f, x * 50f);
+			allButtonVTlist[i].localScale = new Vector3(x / 2f + 1f, y / 2f + 1f, 1f);
 		}
 	}
 	
@@ -672,9 +672,9 @@ public class ZoneSelectScreen_Script : MonoBehaviour
 	/// </summary>
 	private void PlayVideo(int zoneNumber)
 	{
-		this.videoPlaying = true;
+		videoPlaying = true;
 		MenuSelect_Script.disableAllClicks = true;
-		base.transform.Find("VideoGroup").localPosition = new Vector3(0f, 0f, 0f);
+		transform.Find("VideoGroup").localPosition = new Vector3(0f, 0f, 0f);
 		if (!Application.isEditor)
 		{
 			CombinedVideoPlayer_Script.instance.InitVideo();
@@ -682,7 +682,7 @@ public class ZoneSelectScreen_Script : MonoBehaviour
 		}
 		else
 		{
-			base.StartCoroutine("CallVideoFinished");
+			StartCoroutine("CallVideoFinished");
 		}
 	}
 	
@@ -696,33 +696,31 @@ public class ZoneSelectScreen_Script : MonoBehaviour
 	
 	public void VideoPlayBackCompletedNormally()
 	{
-		UnityEngine.Debug.Log("Video playback complete");
-		this.videoPlaying = false;
+		Debug.Log("Video playback complete");
+		videoPlaying = false;
 		MenuSelect_Script.disableAllClicks = false;
 		// Moving VideoGroup 1000 units up hides it.
-		base.transform.Find("VideoGroup").localPosition = new Vector3(0f, 1000f, 0f);
+		transform.Find("VideoGroup").localPosition = new Vector3(0f, 1000f, 0f);
 	}
 	
 	private void VideoPlaybackEndedBySkipButton()
 	{
-		UnityEngine.Debug.Log("Video playback ended by Skip Button");
-		this.videoPlaying = false;
+		Debug.Log("Video playback ended by Skip Button");
+		videoPlaying = false;
 		MenuSelect_Script.disableAllClicks = false;
-		base.transform.Find("VideoGroup").localPosition = new Vector3(0f, 1000f, 0f);
+		transform.Find("VideoGroup").localPosition = new Vector3(0f, 1000f, 0f);
 	}
 	
 	private IEnumerator CallVideoFinished()
 	{
 		yield return new WaitForSeconds(1.5f);
-		this.VideoPlayBackCompletedNormally();
-		yield break;
+		VideoPlayBackCompletedNormally();
 	}
 	
 	private Color ReturnGrayScale(Color inputColor)
 	{
 		// Alpha is forced to 1, whatever the input alpha is.
-		Color result = new Color(inputColor.grayscale, inputColor.grayscale, inputColor.grayscale, 1f);
-		return result;
+		return new Color(inputColor.grayscale, inputColor.grayscale, inputColor.grayscale, 1f);
 	}
 	
 	/// <summary>
@@ -731,14 +729,14 @@ public class ZoneSelectScreen_Script : MonoBehaviour
 	/// </summary>
 	private void GetTextColors()
 	{
-		this.colorsColored = new Color[3];
-		this.colorsBW = new Color[3];
-		this.colorsColored[0] = GameObject.Find("MenuGroup/ZoneSelectScreen/ZoneSelectZonesGroup/Visual_Group/Zone2/Visual_Group/title").GetComponent<UILabel>().color;
-		this.colorsColored[1] = GameObject.Find("MenuGroup/ZoneSelectScreen/ZoneSelectZonesGroup/Visual_Group/Zone3/Visual_Group/title").GetComponent<UILabel>().color;
-		this.colorsColored[2] = GameObject.Find("MenuGroup/ZoneSelectScreen/ZoneSelectZonesGroup/Visual_Group/ZoneHard/Visual_Group/title").GetComponent<UILabel>().color;
-		this.colorsBW[0] = this.ReturnGrayScale(GameObject.Find("MenuGroup/ZoneSelectScreen/ZoneSelectZonesGroup/Visual_Group/Zone2/Visual_Group/title").GetComponent<UILabel>().color);
-		this.colorsBW[1] = this.ReturnGrayScale(GameObject.Find("MenuGroup/ZoneSelectScreen/ZoneSelectZonesGroup/Visual_Group/Zone3/Visual_Group/title").GetComponent<UILabel>().color);
-		this.colorsBW[2] = this.ReturnGrayScale(GameObject.Find("MenuGroup/ZoneSelectScreen/ZoneSelectZonesGroup/Visual_Group/ZoneHard/Visual_Group/title").GetComponent<UILabel>().color);
-		this.gotTextColorsFlag = true;
+		colorsColored = new Color[3];
+		colorsBW = new Color[3];
+		colorsColored[0] = GameObject.Find("MenuGroup/ZoneSelectScreen/ZoneSelectZonesGroup/Visual_Group/Zone2/Visual_Group/title").GetComponent<UILabel>().color;
+		colorsColored[1] = GameObject.Find("MenuGroup/ZoneSelectScreen/ZoneSelectZonesGroup/Visual_Group/Zone3/Visual_Group/title").GetComponent<UILabel>().color;
+		colorsColored[2] = GameObject.Find("MenuGroup/ZoneSelectScreen/ZoneSelectZonesGroup/Visual_Group/ZoneHard/Visual_Group/title").GetComponent<UILabel>().color;
+		colorsBW[0] = ReturnGrayScale(GameObject.Find("MenuGroup/ZoneSelectScreen/ZoneSelectZonesGroup/Visual_Group/Zone2/Visual_Group/title").GetComponent<UILabel>().color);
+		colorsBW[1] = ReturnGrayScale(GameObject.Find("MenuGroup/ZoneSelectScreen/ZoneSelectZonesGroup/Visual_Group/Zone3/Visual_Group/title").GetComponent<UILabel>().color);
+		colorsBW[2] = ReturnGrayScale(GameObject.Find("MenuGroup/ZoneSelectScreen/ZoneSelectZonesGroup/Visual_Group/ZoneHard/Visual_Group/title").GetComponent<UILabel>().color);
+		gotTextColorsFlag = true;
 	}
 }
