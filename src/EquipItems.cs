@@ -7,34 +7,32 @@ public class EquipItems : MonoBehaviour
 	
 	private void Start()
 	{
-		if (this.itemIDs != null && this.itemIDs.Length > 0)
+		if (itemIDs != null && itemIDs.Length > 0)
 		{
-			InvEquipment invEquipment = base.GetComponent<InvEquipment>();
+			InvEquipment invEquipment = GetComponent<InvEquipment>();
 			if (invEquipment == null)
 			{
-				invEquipment = base.gameObject.AddComponent<InvEquipment>();
+				invEquipment = gameObject.AddComponent<InvEquipment>();
 			}
-			// Upper bound for Random.Range, which is exclusive for ints, so quality is drawn from
-			// 0 to 11.
-			int num = 12;
-			for (int i = 0, imax = this.itemIDs.Length; i < imax; i++)
+			for (int i = 0, imax = itemIDs.Length; i < imax; i++)
 			{
-				int num2 = this.itemIDs[i];
-				InvBaseItem invBaseItem = InvDatabase.FindByID(num2);
+				int itemID = itemIDs[i];
+				InvBaseItem invBaseItem = InvDatabase.FindByID(itemID);
 				if (invBaseItem != null)
 				{
-					InvGameItem invGameItem = new InvGameItem(num2, invBaseItem);
-					invGameItem.quality = (InvGameItem.Quality)UnityEngine.Random.Range(0, num);
+					InvGameItem invGameItem = new InvGameItem(itemID, invBaseItem);
+					// Random.Range is exclusive for ints, so quality is drawn from 0 to 11.
+					invGameItem.quality = (InvGameItem.Quality)UnityEngine.Random.Range(0, 12);
 					invGameItem.itemLevel = NGUITools.RandomRange(invBaseItem.minItemLevel, invBaseItem.maxItemLevel);
 					invEquipment.Equip(invGameItem);
 				}
 				else
 				{
-					UnityEngine.Debug.LogWarning("Can't resolve the item ID of " + num2);
+					Debug.LogWarning("Can't resolve the item ID of " + itemID);
 				}
 			}
 		}
 		// This component removes itself after one run. The equipment stays on the GameObject.
-		UnityEngine.Object.Destroy(this);
+		Destroy(this);
 	}
 }
