@@ -83,7 +83,7 @@ public class ExitGame_Script : MonoBehaviour {
         }
         if (Input.GetMouseButtonUp(0) && activeButton != null){
             if (buttonClicked(activeButton.buttonT)){
-				if((bool) GameControler_Script.instance){
+				if(GameControler_Script.instance){
 					GameControler_Script.instance.PlayTapSound();
 				}
 				if(activeButton.buttonType == 1){ //Main buttons

@@ -214,7 +214,7 @@ public class HelpScreen_Script : MonoBehaviour
 		float noiseX;
 		float noiseY;
 		
-		float offset = 1f/((float)allButtonVTlist.Length+1f);
+		float offset = 1f/(allButtonVTlist.Length+1f);
 		
 		for(int i = 0; i < allButtonVTlist.Length; i++)
 		{

@@ -65,16 +65,16 @@ public class JigsawImage_Script : MonoBehaviour {
 		if (GameControler_Script.instance) {
 			// Zone 4 uses the hard-zone array; currentLevelNumber is 1-based, so level 1 reads
 			// index 0.
-			if (InGame_Script.currentZoneNumber == 1 && GameControler_Script.levelsZone1[(int)(InGame_Script.currentLevelNumber - 1)].imageCollected) {
+			if (InGame_Script.currentZoneNumber == 1 && GameControler_Script.levelsZone1[InGame_Script.currentLevelNumber - 1].imageCollected) {
 				levelToBeMarkedAsComplete = true;
 			}
-			if (InGame_Script.currentZoneNumber == 2 && GameControler_Script.levelsZone2[(int)(InGame_Script.currentLevelNumber - 1)].imageCollected) {
+			if (InGame_Script.currentZoneNumber == 2 && GameControler_Script.levelsZone2[InGame_Script.currentLevelNumber - 1].imageCollected) {
 				levelToBeMarkedAsComplete = true;
 			}
-			if (InGame_Script.currentZoneNumber == 3 && GameControler_Script.levelsZone3[(int)(InGame_Script.currentLevelNumber - 1)].imageCollected) {
+			if (InGame_Script.currentZoneNumber == 3 && GameControler_Script.levelsZone3[InGame_Script.currentLevelNumber - 1].imageCollected) {
 				levelToBeMarkedAsComplete = true;
 			}
-			if (InGame_Script.currentZoneNumber == 4 && GameControler_Script.levelsZoneHard1[(int)(InGame_Script.currentLevelNumber - 1)].imageCollected) {
+			if (InGame_Script.currentZoneNumber == 4 && GameControler_Script.levelsZoneHard1[InGame_Script.currentLevelNumber - 1].imageCollected) {
 				levelToBeMarkedAsComplete = true;
 			}			
 		}
@@ -282,19 +282,19 @@ public class JigsawImage_Script : MonoBehaviour {
 		if (InGame_Script.loadedFromMenu) {
 			
 			if (InGame_Script.currentZoneNumber == 1) {
-				GameControler_Script.levelsZone1[(int)(InGame_Script.currentLevelNumber-1)].imageCollected = true;
+				GameControler_Script.levelsZone1[InGame_Script.currentLevelNumber-1].imageCollected = true;
 			}
 			
 			if (InGame_Script.currentZoneNumber == 2) {
-				GameControler_Script.levelsZone2[(int)(InGame_Script.currentLevelNumber-1)].imageCollected = true;
+				GameControler_Script.levelsZone2[InGame_Script.currentLevelNumber-1].imageCollected = true;
 			}
 			
 			if (InGame_Script.currentZoneNumber == 3) {
-				GameControler_Script.levelsZone3[(int)(InGame_Script.currentLevelNumber-1)].imageCollected = true;
+				GameControler_Script.levelsZone3[InGame_Script.currentLevelNumber-1].imageCollected = true;
 			}
 			
 			if (InGame_Script.currentZoneNumber == 4) {
-				GameControler_Script.levelsZoneHard1[(int)(InGame_Script.currentLevelNumber-1)].imageCollected = true;
+				GameControler_Script.levelsZoneHard1[InGame_Script.currentLevelNumber-1].imageCollected = true;
 			}
 			
 			

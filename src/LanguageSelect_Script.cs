@@ -22,7 +22,7 @@ public class LanguageSelect_Script : MonoBehaviour {
 			allButtonVTlist[i] = buttonTlist[i].parent.Find("Visual_Group");
 		}
 		prevMousePosition = new Vector3(0,0,0);
-		highlightedButton = new ActiveButton(buttonTlist[0], buttonTlist[0].parent.localScale, 1, (int) 0);
+		highlightedButton = new ActiveButton(buttonTlist[0], buttonTlist[0].parent.localScale, 1, 0);
 	}
 	
 	// Update is called once per frame
