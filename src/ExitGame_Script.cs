@@ -140,12 +140,12 @@ public class ExitGame_Script : MonoBehaviour {
         float x;
         float y;
         // Offsets each button's noise phase by 1/(n+1); with 2 buttons, 0 and 0.333.
-        float randomDelay = (1f / (allButtonVTlist.Length + 1f));
+        float offset = (1f / (allButtonVTlist.Length + 1f));
         for (int i = 0; i < allButtonVTlist.Length; i++) {
             // PerlinNoise returns about 0..1, so x and y stay near ±0.2, giving rotation up to
             // about ±10 degrees and scale of about 0.9 to 1.1.
-            x = (Mathf.PerlinNoise(Time.time * 0.7f + (randomDelay * i), 0) - 0.5f) * 0.4f;
-            y = (Mathf.PerlinNoise(0, Time.time * 0.7f + (randomDelay * i)) - 0.5f) * 0.4f;
+            x = (Mathf.PerlinNoise(Time.time * 0.7f + (offset * i), 0) - 0.5f) * 0.4f;
+            y = (Mathf.PerlinNoise(0, Time.time * 0.7f + (offset * i)) - 0.5f) * 0.4f;
             allButtonVTlist[i].localPosition = new Vector3(x * 0.5f, y * 0.5f, 0);
             allButtonVTlist[i].localEulerAngles = new Vector3(0, 0, x * 50);
             allButtonVTlist[i].localScale = new Vector3(x / 2f + 1, y / 2f + 1, 1);
@@ -169,10 +169,10 @@ public class ExitGame_Script : MonoBehaviour {
 
     void GetKeyInputs(){
         if (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter)){
-            int callRight = highlightedButton.buttonIndex;
+            int index = highlightedButton.buttonIndex;
             highlightedButton.resetScale();
             GameControler_Script.instance.PlayTapSound();
-            doButtonAction(callRight);
+            doButtonAction(index);
             return;
         }
         int newSelect = highlightedButton.buttonIndex;

@@ -58,7 +58,7 @@ public class GoingToNextZone_Script : MonoBehaviour {
 				
 		}else if(startingStatus == 20){ //Zone unlocked coming
 	
-			lerpVal += Time.deltaTime*1;; //1f = 1sec
+			lerpVal += Time.deltaTime*1; //1f = 1sec
 			
 			// The scale curve is read only over 0.4 to 1.0, so the zone starts partway through its
 			// growth.
@@ -82,7 +82,7 @@ public class GoingToNextZone_Script : MonoBehaviour {
 
 
 			if(lerpVal > 1){
-				transform.Find("UnlockedZone_Group").localScale = new Vector3(1.0f,1.0f,1.0f);;
+				transform.Find("UnlockedZone_Group").localScale = new Vector3(1.0f,1.0f,1.0f);
 				transform.Find("BG").renderer.material.SetColor("_Color", new Color(1,1,1,0.9f));
 				transform.Find("Text_Group").localPosition = textStartingPos;
 

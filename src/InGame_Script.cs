@@ -195,11 +195,10 @@ public class InGame_Script : MonoBehaviour
 		firstTimeFromMenu = false;
 
 
-		string tempLevelName = Application.loadedLevelName;
 		// Scene names must have at least three '_' separated parts with integers in the second and
 		// third, e.g. "X_2_5" gives zone 2, level 5; otherwise Parse or the index throws and the
 		// rest of Start does not run.
-		string[] splittedLevelName = tempLevelName.Split('_');
+		string[] splittedLevelName = Application.loadedLevelName.Split('_');
 
 		currentZoneNumber = Int32.Parse(splittedLevelName[1]);
 		currentLevelNumber = Int32.Parse(splittedLevelName[2]);

@@ -235,7 +235,6 @@ public class Jigsaw_Script : MonoBehaviour {
 	/// </summary>
 	string GetURL(){
 		string res = "640x1136";
-		res = "640x1136";
 		if(Screen.width > 1280 || Screen.height > 1280){
 			res = "1536x2048";
 		}
@@ -285,9 +284,7 @@ public class Jigsaw_Script : MonoBehaviour {
 			allButtonVTlist[i].localScale = new Vector3((n1/2) + 1,(n2/2) + 1,1);
 		}
 		if(helpButtonScale){
-			float h_scale = SCALE_HELP;
-			h_scale = SCALE_HELP;
-			n1 = h_scale + 0.12f*Mathf.Abs(Mathf.Sin(Time.time*3));
+			n1 = SCALE_HELP + 0.12f*Mathf.Abs(Mathf.Sin(Time.time*3));
 			transform.Find("JigsawHelp/Visual_Group/Visual").localScale = new Vector3(n1, n1, 1.0f);
 		}
 	}

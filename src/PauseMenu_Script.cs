@@ -215,8 +215,7 @@ public class PauseMenu_Script : MonoBehaviour {
       disableAllButtonClicks = true;
       MenuSelect_Script.screenToLoad = Screens.levelSelectScreen;
       LevelSelectScreen_Script.selectedZone = InGame_Script.currentZoneNumber;
-      Texture loadTex = InGame_Script.instance.loadingTexture;
-      GameObject.Find("LoadingScreen").renderer.material.mainTexture = loadTex;
+      GameObject.Find("LoadingScreen").renderer.material.mainTexture = InGame_Script.instance.loadingTexture;
       StartCoroutine(GameControler_Script.instance.LoadMenu());
     }else if(index == 3){
       AnalyticsManager.logEvent("Mute in Pause Menu Clicked");
