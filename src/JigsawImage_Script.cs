@@ -191,7 +191,7 @@ public class JigsawImage_Script : MonoBehaviour {
 			
 			// This subtracts a sine arc that peaks at 40 when lerpVal is 0.5, then clamps y to ±92
 			// so the icon stays on screen.
-			float adjustY = floatingIcon.localPosition.y - Mathf.Sin(lerpVal * 3.1415927f) * 40.0f;
+			float adjustY = floatingIcon.localPosition.y - Mathf.Sin(lerpVal * Mathf.PI) * 40.0f;
 			adjustY = Mathf.Clamp(adjustY, -92.0f, 92.0f);
 			floatingIcon.localPosition = new Vector3(floatingIcon.localPosition.x, adjustY, floatingIcon.localPosition.z);
 			
@@ -447,7 +447,7 @@ public class JigsawImage_Script : MonoBehaviour {
 		
 		// The HUD text always shows a total of 11, whatever the zone's level count, and it still
 		// updates when the level was not loaded from the menu, showing 0.
-		hudScreen.Find("scaleGroup/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[68].Replace("@@", numImagesCollected + "/11");
+		hudScreen.Find("scaleGroup/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[(int)menuKeys.JigsawNumCollected].Replace("@@", numImagesCollected + "/11");
 
 	}
 	

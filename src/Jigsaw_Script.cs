@@ -197,7 +197,7 @@ public class Jigsaw_Script : MonoBehaviour {
 	IEnumerator SaveToCameraRoll(){
 		downloadingImageInFront = true;
 		transform.Find("Busy_Group").localPosition = new Vector3(0.0f, 0.0f, 0.0f);
-		transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[54] + "...";	//downloading
+		transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[(int)menuKeys.JigsawDownloading] + "...";
 		www = new WWW(GetURL());
         yield return www;
 		
@@ -206,14 +206,14 @@ public class Jigsaw_Script : MonoBehaviour {
 		if(downloadingImageInFront){
 			print(www.error);
 			if(www.error != null){
-				transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[55];	//Unable to download
+				transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[(int)menuKeys.JigsawErrorConnecting];
 				yield return new WaitForSeconds(3);
 				transform.Find("Busy_Group").localPosition = new Vector3(0.0f, 1000.0f, 0.0f);
 				downloadingImageInFront = false;
 			}
 			else{
 				byte[] imageBtyes = www.texture.EncodeToPNG();
-				transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[56] + "...";	//saving
+				transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[(int)menuKeys.JigsawSavingToGallery] + "...";
 				yield return new WaitForSeconds(0.2f);
 				// Zones 3 and 4 swap numbers in the saved file name, the same way GetURL swaps
 				// them, so the file name matches the image that was fetched.
@@ -221,7 +221,7 @@ public class Jigsaw_Script : MonoBehaviour {
 				if(newZoneNumber == 3){newZoneNumber = 4;}
 				else if(newZoneNumber == 4){newZoneNumber = 3;}
 				AndroidDialogAndToastBinding.instance.StoreImageToGallery(imageBtyes, "LostTwinsWallpapers", "LostTwins_" + newZoneNumber + ".png");
-				transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[57];
+				transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[(int)menuKeys.JigsawSavedGallery];
 				yield return new WaitForSeconds(2.5f);
 				transform.Find("Busy_Group").localPosition = new Vector3(0.0f, 1000.0f, 0.0f);
 				downloadingImageInFront = false;
@@ -329,7 +329,7 @@ public class Jigsaw_Script : MonoBehaviour {
 			}
 		}
 		// Shuffle is offered and the puzzle accepts input only when all 11 pieces are present.
-		if(numPiecesPresent >= 11){
+		if(numPiecesPresent >= numPieces){
 			transform.Find("JigsawShuffle").localPosition = new Vector3(transform.Find("JigsawShuffle").localPosition.x, 1.0f, transform.Find("JigsawShuffle").localPosition.z);
 			transform.Find("CollectAllText").localPosition = new Vector3(transform.Find("CollectAllText").localPosition.x, 1000.0f, transform.Find("CollectAllText").localPosition.z);
 			if(jigsawCompleted){
@@ -812,7 +812,7 @@ public class Jigsaw_Script : MonoBehaviour {
 		SetTransforms();
 		bool isCompleted = true;
 		// Only the first 11 slots are compared, which is the same rule as CheckIfJigsawComplete.
-		for(i = 0; i < 11; i++){
+		for(i = 0; i < numPieces; i++){
 			if(i+1 != sequenceArray[i]){
 				isCompleted = false;
 				break;

@@ -40,9 +40,9 @@ public class PauseMenu_Script : MonoBehaviour {
     activeButton = null;
     SetMuteButton();
     SetButtonsAccordingToAspectRatio();
-    // menuStrings[66] holds an "@@" placeholder, which is replaced by "zone-level", for example
+    // The LevelNumber text holds an "@@" placeholder, which is replaced by "zone-level", for example
     // "2-7".
-    transform.Find("LevelNumber/Visual").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[66].Replace("@@",(InGame_Script.currentZoneNumber + "-" + InGame_Script.currentLevelNumber));
+    transform.Find("LevelNumber/Visual").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[(int)menuKeys.LevelNumber].Replace("@@",(InGame_Script.currentZoneNumber + "-" + InGame_Script.currentLevelNumber));
 
     // The ad key multiplies level by zone, so level 2 of zone 3 and level 3 of zone 2 both use
     // "Level_6_End". It must match the key that RetryCurrentLevel checks and shows.

@@ -432,13 +432,13 @@ public class Shop_Script : MonoBehaviour {
 			transform.Find("Busy_Group").localPosition = new Vector3(0,1000,0);
 		} else if (status == 10) { // connecting to store
 			transform.Find("Busy_Group").localPosition = new Vector3(0,0,0);
-			transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[27] + "...";
+			transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[(int)menuKeys.ShopConnecting] + "...";
 			StartCoroutine(IAP_Script.instance.GetProductsIDs());
 			connectingTime = 0;
 			connectingToStore = true;
 		} else if (status == 15) { // store down
 			transform.Find("Busy_Group").localPosition = new Vector3(0,0,0);
-			transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[28];
+			transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[(int)menuKeys.ShopConnectingFailed];
 			busyTime = 0;
 			storeDisconnected = true;
 			
@@ -460,10 +460,10 @@ public class Shop_Script : MonoBehaviour {
 			
 		} else if (status == 20) { // payment processing
 			transform.Find("Busy_Group").localPosition = new Vector3(0,0,0);
-			transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[29] + "...";
+			transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[(int)menuKeys.ShopProcessingRequest] + "...";
 		} else if (status == 30) { // payment
 			transform.Find("Busy_Group").localPosition = new Vector3(0,0,0);
-			transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[30];
+			transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[(int)menuKeys.ShopPurchaseSuccessful];
 			busyTime = 0;
 			
 			highlightedButton.resetScale();
@@ -474,22 +474,22 @@ public class Shop_Script : MonoBehaviour {
 			}
 		} else if (status == 40) { // payment fail
 			transform.Find("Busy_Group").localPosition = new Vector3(0,0,0);
-			transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[31];
+			transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[(int)menuKeys.ShopPurchaseFailed];
 			busyTime = 0;
 		} else if (status == 50) { // restore in process
 			transform.Find("Busy_Group").localPosition = new Vector3(0,0,0);
-			transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[29] + "...";
+			transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[(int)menuKeys.ShopProcessingRequest] + "...";
 		} else if (status == 60) { // restore success
 			transform.Find("Busy_Group").localPosition = new Vector3(0,0,0);
-			transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[32];
+			transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[(int)menuKeys.ShopRestoreSuccess];
 			busyTime = 0;
 		} else if (status == 70) { // restore fail
 			transform.Find("Busy_Group").localPosition = new Vector3(0,0,0);
-			transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[33];
+			transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[(int)menuKeys.ShopRestoreFailed];
 			busyTime = 0;
 		} else if (status == 80) { // restore success but empty
 			transform.Find("Busy_Group").localPosition = new Vector3(0,0,0);
-			transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[75];
+			transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[(int)menuKeys.ShopNoPurchaseToRestore];
 			busyTime = 0;
 		}
 	}

@@ -429,8 +429,8 @@ public class SuccessMenu_Script : MonoBehaviour {
 					if(GameControler_Script.showRateDialog && showDialog)
 					{
 						AnalyticsManager.logEvent("Rate Menu Came");
-						AndroidDialogAndToastBinding.instance.dialogBoxWithThreeButtons(Localization_Script.instance.dialogBoxStrings[4], Localization_Script.instance.dialogBoxStrings[5],
-						                                                                Localization_Script.instance.dialogBoxStrings[4], Localization_Script.instance.dialogBoxStrings[6] , Localization_Script.instance.dialogBoxStrings[7], "dialogicon", "rate_tag");
+						AndroidDialogAndToastBinding.instance.dialogBoxWithThreeButtons(Localization_Script.instance.dialogBoxStrings[(int)dialogBoxKeys.RateTitleAndYes], Localization_Script.instance.dialogBoxStrings[(int)dialogBoxKeys.RateDesc],
+						                                                                Localization_Script.instance.dialogBoxStrings[(int)dialogBoxKeys.RateTitleAndYes], Localization_Script.instance.dialogBoxStrings[(int)dialogBoxKeys.RateNever] , Localization_Script.instance.dialogBoxStrings[(int)dialogBoxKeys.RateNo], "dialogicon", "rate_tag");
 					}
 					else if(GameControler_Script.categoryNumber != "A")
 					{
