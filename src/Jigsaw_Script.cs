@@ -212,7 +212,7 @@ public class Jigsaw_Script : MonoBehaviour {
 				downloadingImageInFront = false;
 			}
 			else{
-				byte[] imageBtyes = www.texture.EncodeToPNG();
+				byte[] imageBytes = www.texture.EncodeToPNG();
 				transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[(int)menuKeys.JigsawSavingToGallery] + "...";
 				yield return new WaitForSeconds(0.2f);
 				// Zones 3 and 4 swap numbers in the saved file name, the same way GetURL swaps
@@ -220,7 +220,7 @@ public class Jigsaw_Script : MonoBehaviour {
 				int newZoneNumber = zoneNumber;
 				if(newZoneNumber == 3){newZoneNumber = 4;}
 				else if(newZoneNumber == 4){newZoneNumber = 3;}
-				AndroidDialogAndToastBinding.instance.StoreImageToGallery(imageBtyes, "LostTwinsWallpapers", "LostTwins_" + newZoneNumber + ".png");
+				AndroidDialogAndToastBinding.instance.StoreImageToGallery(imageBytes, "LostTwinsWallpapers", "LostTwins_" + newZoneNumber + ".png");
 				transform.Find("Busy_Group/text").GetComponent<UILabel>().text = Localization_Script.instance.menuStrings[(int)menuKeys.JigsawSavedGallery];
 				yield return new WaitForSeconds(2.5f);
 				transform.Find("Busy_Group").localPosition = new Vector3(0.0f, 1000.0f, 0.0f);

@@ -377,11 +377,11 @@ public class MainScreen_Script : MonoBehaviour {
 		float x,y;		
 		// Each button's noise input is shifted by 1/(n+1), so neighbouring buttons wobble out of
 		// step. x and y fall in about -0.2 to 0.2.
-		float InitOffsetMutiplier = 1f/(allButtonVTlist.Length+1);
+		float InitOffsetMultiplier = 1f/(allButtonVTlist.Length+1);
 
 		for(int i=0;i<allButtonVTlist.Length-2;i++){
-			x = (Mathf.PerlinNoise(Time.time*0.7f+InitOffsetMutiplier*i,0)-0.5f)*0.4f;
-			y = (Mathf.PerlinNoise(0,Time.time*0.7f+InitOffsetMutiplier*i)-0.5f)*0.4f;
+			x = (Mathf.PerlinNoise(Time.time*0.7f+InitOffsetMultiplier*i,0)-0.5f)*0.4f;
+			y = (Mathf.PerlinNoise(0,Time.time*0.7f+InitOffsetMultiplier*i)-0.5f)*0.4f;
 			allButtonVTlist[i].localPosition = new Vector3(x*0.5f,y*0.5f,0);
 			allButtonVTlist[i].localEulerAngles = new Vector3(0,0,x*50);
 			allButtonVTlist[i].localScale = new Vector3(x/2+1,y/2+1,1);
@@ -389,8 +389,8 @@ public class MainScreen_Script : MonoBehaviour {
 		// The last two buttons wobble more gently: smaller offset, 10 instead of 50 for rotation,
 		// and a fifth instead of half for scale.
 		for(int i=allButtonVTlist.Length-2;i<allButtonVTlist.Length;i++){
-			x = (Mathf.PerlinNoise(Time.time*0.7f+InitOffsetMutiplier*i,0)-0.5f)*0.4f;
-			y = (Mathf.PerlinNoise(0,Time.time*0.7f+InitOffsetMutiplier*i)-0.5f)*0.4f;
+			x = (Mathf.PerlinNoise(Time.time*0.7f+InitOffsetMultiplier*i,0)-0.5f)*0.4f;
+			y = (Mathf.PerlinNoise(0,Time.time*0.7f+InitOffsetMultiplier*i)-0.5f)*0.4f;
 			allButtonVTlist[i].localPosition = new Vector3(x*0.3f,y*0.3f,0);
 			allButtonVTlist[i].localEulerAngles = new Vector3(0,0,x*10);
 			allButtonVTlist[i].localScale = new Vector3(x/5+1,y/5+1,1);
